@@ -1,0 +1,802 @@
+using miner.Models;
+using miner.Properties;
+using miner.Tools;
+using miner.Views;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Sunny.UI;
+
+namespace miner
+{
+	public partial class Form1 : UIForm
+	{
+		#region method
+
+		private void getGpusInfo()
+		{
+			CPUHelper cPUHelper = new CPUHelper();
+			cPUHelper.open();
+			while (true)
+			{
+				int current = 0;
+				try
+				{
+					gPUHelper.getGPU_V2();
+					for (int i = 0; i < gPUHelper.BusIdList.Count; i++)
+					{
+						GPUStatusTable.Rows[i].Cells[5].Value = gPUHelper.PowerList[i];
+						current += gPUHelper.PowerList[i];
+						if (gPUHelper.MemoryTempList[i] <= 0)
+						{
+							GPUStatusTable.Rows[i].Cells[6].Value = $"{gPUHelper.CoreTempList[i]}/0";
+							if (gPUHelper.CoreTempList[i] >= 75 && gPUHelper.CoreTempList[i] < 85)
+							{
+								GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Orange;
+							}
+							else if (gPUHelper.CoreTempList[i] >= 85)
+							{
+								GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Red;
+							}
+							else
+							{
+								GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Green;
+							}
+						}
+						else
+						{
+							GPUStatusTable.Rows[i].Cells[6].Value = $"{gPUHelper.CoreTempList[i]}/{gPUHelper.MemoryTempList[i]}";
+							if (gPUHelper.CoreTempList[i] >= 75 && gPUHelper.CoreTempList[i] < 85)
+							{
+								GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Orange;
+							}
+							else if (gPUHelper.CoreTempList[i] >= 85)
+							{
+								GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Red;
+							}
+							else
+							{
+								GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Green;
+							}
+						}
+						GPUStatusTable.Rows[i].Cells[7].Value = gPUHelper.FanList[i];
+						GPUStatusTable.Rows[i].Cells[8].Value = $"{gPUHelper.CoreClockList[i]}Mhz";
+						GPUStatusTable.Rows[i].Cells[9].Value = $"{gPUHelper.MemoryClockList[i]}Mhz";
+						
+					}
+					TotalPower.Text = $"{current} W";
+					GC.Collect();
+				}
+				catch (Exception)
+				{
+				}
+				finally
+				{
+					Thread.Sleep(20000);
+				}
+			}
+		}
+
+		public void logTextBoxAddMsg(string msg)
+		{
+			Action method = delegate
+			{
+				logTextBox.AppendText($"[{DateTime.Now.ToLocalTime()}] {msg}\n");
+				LogHelper.WriteLog(msg);
+			};
+			Invoke(method);
+		}
+
+		private void showVirtualMemoryForm(object sender, EventArgs e)
+		{
+			Views.VirtualMemoryForm virtualMemoryForm = new Views.VirtualMemoryForm();
+			virtualMemoryForm.ShowDialog();
+		}
+
+		private void autoStart_Click(object sender, EventArgs e)
+		{
+			if (autoStart.Active)
+			{
+				string executablePath = Application.ExecutablePath;
+				RegistryKey localMachine = Registry.LocalMachine;
+				RegistryKey registryKey = localMachine.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run");
+				registryKey.SetValue("velnoto", executablePath);
+				registryKey.Close();
+				localMachine.Close();
+			}
+			else
+			{
+				string executablePath2 = Application.ExecutablePath;
+				RegistryKey localMachine2 = Registry.LocalMachine;
+				RegistryKey registryKey2 = localMachine2.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run");
+				registryKey2.DeleteValue("velnoto", throwOnMissingValue: false);
+				registryKey2.Close();
+				localMachine2.Close();
+			}
+			writeConfig();
+		}
+
+		private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+		{
+			e.Cancel = true;
+			base.WindowState = FormWindowState.Minimized;
+			if (base.WindowState == FormWindowState.Minimized)
+			{
+				base.ShowInTaskbar = false;
+				base.Visible = false;
+				notifyIcon.Visible = true;
+				notifyIcon.ShowBalloonTip(3000, "提示", "旺财矿工已最小化到托盘", ToolTipIcon.Info);
+			}
+		}
+
+		private void About_Click(object sender, EventArgs e)
+		{
+			Views.About about = new Views.About();
+			about.ShowDialog();
+		}
+
+		private void startXmr_Click(object sender, EventArgs e)
+		{
+			if (xmrWallet.Text.IsNullOrEmpty())
+			{
+				UIMessageTip.ShowError(Resources.WalletCanNotEmpty);
+			}
+			else if (xmrPool.Text.IsNullOrEmpty())
+			{
+				UIMessageTip.ShowError(Resources.MiningpoolCanNotEmpty);
+			}
+			else
+			{
+				if (string.IsNullOrEmpty(xmrWorker.Text))
+				{
+					xmrWorker.Text = workerTextBox.Text;
+				}
+				if (!xmrIsMining)
+				{
+					Process[] processesByName = Process.GetProcessesByName("xmrig");
+					Process[] array = processesByName;
+					foreach (Process process in array)
+					{
+						process.Kill();
+					}
+					string arg;
+					if (xmrPool.Text.Contains("c3pool"))
+					{
+						arg = $"-a null -o {xmrPool.Text.Split(' ')[0]} -u {xmrWallet.Text}.{xmrWorker.Text} -p x --http-host=127.0.0.1 --http-port=22334 {xmrArgus.Text} ";
+					}
+					else
+					{
+						arg = $"-a cryptonight -o {xmrPool.Text.Split(' ')[0]} -u {xmrWallet.Text}.{xmrWorker.Text} -p x --http-host=127.0.0.1 --http-port=22334 {xmrArgus.Text} ";
+					}
+					logTextBoxAddMsg("Start XMR mining and argus is:" + arg);
+					xmrMiner.StartInfo.FileName = Application.StartupPath + "\\miner\\xmrig\\xmrig.exe";
+					xmrMiner.StartInfo.Arguments = arg;
+					xmrMiner.StartInfo.CreateNoWindow = false;
+					xmrMiner.StartInfo.UseShellExecute = false;
+					try
+					{
+						xmrMiner.Start();
+					}
+					catch
+					{
+						UIMessageBox.ShowError("Start XMR mining failed! Pls close your anti-virus software");
+						return;
+					}
+					xmrIsMining = true;
+					startXmr.Enabled = false;
+					stopXmr.Enabled = true;
+					frXmr = new showMinerWindow(xmrPanel, "");
+					frXmr.Start(xmrMiner);
+					frXmr.Application_Idle(null, null);
+					new Thread(getxmr)
+					{
+						IsBackground = true
+					}.Start();
+				}
+			}
+		}
+
+		private void getxmr()
+		{
+			while (true)
+			{
+				Thread.Sleep(1000);
+				if (!xmrIsMining)
+				{
+					break;
+				}
+				try
+				{
+					string xmrInfo = Models.xmr.getXmrInfo();
+					string text = JsonConvert.SerializeObject(xmrInfo);
+					xmr_Root root = JsonConvert.DeserializeObject<xmr_Root>(xmrInfo);
+					Action method = delegate
+					{
+						xmrHashrate.Text = root.hashrate.total[0] + "H/s";
+						xmrAccepted.Text = root.results.shares_good.ToString();
+						xmrRejected.Text = (root.results.shares_total - root.results.shares_good).ToString();
+					};
+					Invoke(method);
+				}
+				catch
+				{
+					Action method = delegate
+					{
+						xmrHashrate.Text = "0H/s";
+						xmrAccepted.Text = "0";
+						xmrRejected.Text = "0";
+					};
+					Invoke(method);
+				}
+			}
+			logTextBoxAddMsg("XMR is stop");
+		}
+
+		private void stopXmr_Click(object sender, EventArgs e)
+		{
+			if (!xmrIsMining)
+			{
+				return;
+			}
+			Process[] processes = Process.GetProcesses();
+			foreach (Process process in processes)
+			{
+				if (process.ProcessName.ToLower().Contains("xmrig"))
+				{
+					process.Kill();
+					logTextBoxAddMsg("Stopping XMR mining, kill process:" + process.ProcessName + ".exe");
+				}
+			}
+			xmrIsMining = false;
+			startXmr.Enabled = true;
+			stopXmr.Enabled = false;
+			xmrHashrate.Text = "0H/s";
+			xmrAccepted.Text = "0";
+			xmrRejected.Text = "0";
+		}
+
+		private void uiImageButton2_Click(object sender, EventArgs e)
+		{
+			if (xmrWallet.PasswordChar == '\0')
+			{
+				uiImageButton2.Image = Resources.眼睛;
+				xmrWallet.PasswordChar = '●';
+			}
+			else
+			{
+				xmrWallet.PasswordChar = '\0';
+				uiImageButton2.Image = Resources.闭眼;
+			}
+		}
+
+		private void uiHeaderButton1_Click(object sender, EventArgs e)
+		{
+			uiHeaderButton1.Image = Resources.A_ck;
+			uiHeaderButton1.Size = new Size(125, 102);
+			uiHeaderButton2.Image = Resources.jiasu;
+			uiHeaderButton2.Size = new Size(125, 91);
+			uiHeaderButton3.Image = Resources.shezhi;
+			uiHeaderButton3.Size = new Size(125, 91);
+			uiHeaderButton4.Image = Resources.qianbao;
+			uiHeaderButton4.Size = new Size(125, 91);
+			uiHeaderButton5.Image = Resources.CPU;
+			uiHeaderButton5.Size = new Size(125, 91);
+			uiTabControl1.SelectedIndex = 0;
+		}
+
+		private void uiHeaderButton2_Click(object sender, EventArgs e)
+		{
+			uiHeaderButton2.Image = Resources.jiasu_ck;
+			uiHeaderButton2.Size = new Size(125, 102);
+			uiHeaderButton1.Image = Resources.A;
+			uiHeaderButton1.Size = new Size(125, 91);
+			uiHeaderButton3.Image = Resources.shezhi;
+			uiHeaderButton3.Size = new Size(125, 91);
+			uiHeaderButton4.Image = Resources.qianbao;
+			uiHeaderButton4.Size = new Size(125, 91);
+			uiHeaderButton5.Image = Resources.CPU;
+			uiHeaderButton5.Size = new Size(125, 91);
+			uiTabControl1.SelectedIndex = 1;
+		}
+
+		private void uiHeaderButton3_Click(object sender, EventArgs e)
+		{
+			uiHeaderButton3.Image = Resources.shezhi_ck;
+			uiHeaderButton3.Size = new Size(125, 102);
+			uiHeaderButton1.Image = Resources.A;
+			uiHeaderButton1.Size = new Size(125, 91);
+			uiHeaderButton2.Image = Resources.jiasu;
+			uiHeaderButton2.Size = new Size(125, 91);
+			uiHeaderButton4.Image = Resources.qianbao;
+			uiHeaderButton4.Size = new Size(125, 91);
+			uiHeaderButton5.Image = Resources.CPU;
+			uiHeaderButton5.Size = new Size(125, 91);
+			uiTabControl1.SelectedIndex = 2;
+		}
+
+		private void uiHeaderButton4_Click(object sender, EventArgs e)
+		{
+			if (string.IsNullOrEmpty(walletTextBox.Text))
+			{
+				MessageBox.Show(Resources.WalletCanNotEmpty, Resources.Tips, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+				return;
+			}
+			uiHeaderButton4.Image = Resources.qianbao_ck;
+			uiHeaderButton4.Size = new Size(125, 102);
+			uiHeaderButton1.Image = Resources.A;
+			uiHeaderButton1.Size = new Size(125, 91);
+			uiHeaderButton2.Image = Resources.jiasu;
+			uiHeaderButton2.Size = new Size(125, 91);
+			uiHeaderButton3.Image = Resources.shezhi;
+			uiHeaderButton3.Size = new Size(125, 91);
+			uiHeaderButton5.Image = Resources.CPU;
+			uiHeaderButton5.Size = new Size(125, 91);
+			uiTabControl1.SelectedIndex = 3;
+			qr2.Text = "http://www.minergroup.example/s/pages/group/index";
+		}
+
+		private void updateButton_Click(object sender, EventArgs e)
+		{
+			updateModel updateModel = new updateModel();
+			updateModel.getUpdateInfo();
+			try
+			{
+				if (versionNum == updateModel.updateModelBases[0].version)
+				{
+					UIMessageTip.Show(Resources.CurrentVersionNew);
+					Task.Run(delegate
+					{
+						Action method = delegate
+						{
+							updateButton.Enabled = false;
+						};
+						Invoke(method);
+						for (int num = 10; num > 0; num--)
+						{
+							method = delegate
+							{
+								updateButton.Text = Resources.checkUpdateText + "(" + num + ")";
+							};
+							Invoke(method);
+							Thread.Sleep(1000);
+						}
+						method = delegate
+						{
+							updateButton.Text = Resources.checkUpdateText;
+							updateButton.Enabled = true;
+						};
+						Invoke(method);
+					});
+				}
+				else if (versionNum < updateModel.updateModelBases[0].version)
+				{
+					SelfMessageBox selfMessageBox = new SelfMessageBox(Resources.FoundNewVersion + "v" + updateModel.updateModelBases[0].version_name + "\n\n" + updateModel.updateModelBases[0].Update_Info, Resources.CheckUpdate, 10);
+					selfMessageBox.ShowDialog();
+					if (selfMessageBox.isConfirm)
+					{
+						if (!ismining)
+						{
+							Process.Start(Application.StartupPath + "\\velnotoUpdate.exe", updateModel.updateModelBases[0].url);
+							Process[] processesByName = Process.GetProcessesByName("velnoto");
+							Process[] processesByName2 = Process.GetProcessesByName("wcdogwatchdog");
+							Process[] processesByName3 = Process.GetProcessesByName("velnotoRemote");
+							Process[] processesByName4 = Process.GetProcessesByName("nbwcdog");
+							Process[] array = processesByName2;
+							foreach (Process process in array)
+							{
+								process.Kill();
+							}
+							array = processesByName;
+							foreach (Process process2 in array)
+							{
+								process2.Kill();
+							}
+							array = processesByName3;
+							foreach (Process process3 in array)
+							{
+								process3.Kill();
+							}
+							array = processesByName4;
+							foreach (Process process4 in array)
+							{
+								process4.Kill();
+							}
+						}
+						else
+						{
+							stopMining();
+							Process.Start(Application.StartupPath + "\\velnotoUpdate.exe", updateModel.updateModelBases[0].url);
+							Process[] processesByName5 = Process.GetProcessesByName("velnoto");
+							Process[] processesByName6 = Process.GetProcessesByName("wcdogwatchdog");
+							Process[] processesByName7 = Process.GetProcessesByName("velnotoRemote");
+							Process[] processesByName8 = Process.GetProcessesByName("nbwcdog");
+							Process[] array = processesByName6;
+							foreach (Process process5 in array)
+							{
+								process5.Kill();
+							}
+							array = processesByName5;
+							foreach (Process process6 in array)
+							{
+								process6.Kill();
+							}
+							array = processesByName7;
+							foreach (Process process7 in array)
+							{
+								process7.Kill();
+							}
+							array = processesByName8;
+							foreach (Process process8 in array)
+							{
+								process8.Kill();
+							}
+						}
+					}
+				}
+				else if (versionNum > updateModel.updateModelBases[0].version)
+				{
+					UIMessageTip.Show("当前版本高于服务器版本，可能为测试版，无法升级");
+				}
+			}
+			catch
+			{
+			}
+		}
+
+		private void miningPoolComboBox_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			if (miningPoolComboBox.Text.Contains("礦池管理"))
+			{
+				Views.AddMiningPool addMiningPool = new Views.AddMiningPool(coinTreeView);
+				addMiningPool.ShowDialog();
+				base.WindowState = FormWindowState.Normal;
+				showCoinAndPool();
+				coinTreeView_SelectedIndexChanged(null, null);
+				return;
+			}
+			for (int i = 0; i < CoinAndPools.coinAndPools.Length; i++)
+			{
+				if (!coinTreeView.Text.Equals(CoinAndPools.coinAndPools[i].name))
+				{
+					continue;
+				}
+				poolBase[] pool = CoinAndPools.coinAndPools[i].pool;
+				foreach (poolBase poolBase in pool)
+				{
+					if (miningPoolComboBox.Text.Equals(poolBase.name))
+					{
+						miningPoolTextBox.Text = poolBase.url.Split('|')[0];
+						break;
+					}
+				}
+				break;
+			}
+			writeConfig();
+		}
+
+		private void coinTreeView_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			miningPoolComboBox.Items.Clear();
+			minerCoreTextbox.Items.Clear();
+			for (int i = 0; i < CoinAndPools.coinAndPools.Length; i++)
+			{
+				if (coinTreeView.Text.Equals(CoinAndPools.coinAndPools[i].name))
+				{
+					poolBase[] pool = CoinAndPools.coinAndPools[i].pool;
+					foreach (poolBase poolBase in pool)
+					{
+						miningPoolComboBox.Items.Add(poolBase.name);
+					}
+					coreBase[] core = CoinAndPools.coinAndPools[i].core;
+					foreach (coreBase coreBase in core)
+					{
+						minerCoreTextbox.Items.Add(coreBase.version);
+					}
+					break;
+				}
+			}
+			miningPoolComboBox.Items.Add(Resources.AddMiningpool);
+			miningPoolComboBox.SelectedIndex = 0;
+			minerCoreTextbox.SelectedIndex = 0;
+			readGpuIni(coinTreeView.Text);
+		}
+
+		private void uiLabel36_Click(object sender, EventArgs e)
+		{
+			if (walletTextBox.Text.StartsWith("0x"))
+			{
+				if (miningPoolTextBox.Text.Contains("F2pool"))
+				{
+					Process.Start($"https://www.f2pool.com/{coinTreeView.Text.ToLower()}/{walletTextBox.Text}");
+				}
+				return;
+			}
+			for (int i = 0; i < CoinAndPools.coinAndPools.Length; i++)
+			{
+				if (!coinTreeView.Text.Equals(CoinAndPools.coinAndPools[i].name))
+				{
+					continue;
+				}
+				poolBase[] pool = CoinAndPools.coinAndPools[i].pool;
+				foreach (poolBase poolBase in pool)
+				{
+					if (miningPoolComboBox.Text.Equals(poolBase.name))
+					{
+						openWebPage(poolBase.url.Split('|')[1]);
+						break;
+					}
+				}
+				break;
+			}
+		}
+
+		private static void openWebPage(string url)
+		{
+			if (Uri.TryCreate(url, UriKind.Absolute, out Uri uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps))
+			{
+				Process.Start(uri.AbsoluteUri);
+			}
+		}
+
+		private void uiLabel36_MouseEnter(object sender, EventArgs e)
+		{
+			Cursor = Cursors.Hand;
+			using (Font font = new Font(uiLabel36.Font, FontStyle.Bold | FontStyle.Underline))
+			{
+				uiLabel36.Font = font;
+			}
+		}
+
+		private void uiLabel36_MouseLeave(object sender, EventArgs e)
+		{
+			Cursor = Cursors.Default;
+			using (Font font = new Font(uiLabel36.Font, FontStyle.Bold))
+			{
+				uiLabel36.Font = font;
+			}
+		}
+
+		private string getMinerJson()
+		{
+			int num = 0;
+			int num2 = 0;
+			RemoteMinerStatus remoteMinerStatus = new RemoteMinerStatus();
+			remoteMinerStatus.function = "minerStatus";
+			remoteMinerStatus.if_mining = ismining;
+			remoteMinerStatus.Worker = workerTextBox.Text;
+			remoteMinerStatus.Coin = coinTreeView.Text;
+			remoteMinerStatus.MinerCore = minerCoreTextbox.Text;
+			remoteMinerStatus.IP = NetCardDriver.getIP();
+			remoteMinerStatus.MAC = MAC;
+			remoteMinerStatus.Pool = miningPoolTextBox.Text;
+			remoteMinerStatus.Wallet = walletTextBox.Text;
+			remoteMinerStatus.Hashrate = TotalHashrate.Text;
+			for (int i = 0; i < GPUStatusTable.Rows.Count; i++)
+			{
+				num += Convert.ToInt32(GPUStatusTable.Rows[i].Cells[3].Value);
+				num2 += Convert.ToInt32(GPUStatusTable.Rows[i].Cells[4].Value);
+			}
+			remoteMinerStatus.Accepted = num;
+			remoteMinerStatus.Rejected = num2;
+			remoteMinerStatus.Power = Convert.ToInt32(TotalPower.Text.Split(' ')[0]);
+			remoteMinerStatus.xmrPool = xmrPool.Text;
+			remoteMinerStatus.xmrWallet = xmrWallet.Text;
+			remoteMinerStatus.xmrHashrate = xmrHashrate.Text;
+			remoteMinerStatus.xmrAccept = xmrAccepted.Text;
+			remoteMinerStatus.xmrReject = xmrRejected.Text;
+			List<DevicesItem> list = new List<DevicesItem>();
+			for (int j = 0; j < GPUStatusTable.Rows.Count; j++)
+			{
+				DevicesItem devicesItem = new DevicesItem();
+				devicesItem.idbus = Convert.ToString(GPUStatusTable.Rows[j].Cells[0].Value);
+				devicesItem.name = Convert.ToString(GPUStatusTable.Rows[j].Cells[1].Value);
+				devicesItem.Hashrate = Convert.ToString(GPUStatusTable.Rows[j].Cells[2].Value);
+				devicesItem.accept = Convert.ToString(GPUStatusTable.Rows[j].Cells[3].Value);
+				devicesItem.reject = Convert.ToString(GPUStatusTable.Rows[j].Cells[4].Value);
+				devicesItem.power = Convert.ToString(GPUStatusTable.Rows[j].Cells[5].Value);
+				devicesItem.temp = Convert.ToString(GPUStatusTable.Rows[j].Cells[6].Value);
+				devicesItem.fan = Convert.ToString(GPUStatusTable.Rows[j].Cells[7].Value);
+				devicesItem.coreclock = Convert.ToString(GPUStatusTable.Rows[j].Cells[8].Value);
+				devicesItem.memoryclock = Convert.ToString(GPUStatusTable.Rows[j].Cells[9].Value);
+				list.Add(devicesItem);
+			}
+			remoteMinerStatus.Devices = list;
+			return JsonConvert.SerializeObject(remoteMinerStatus);
+		}
+
+		private void uiLabel37_Click(object sender, EventArgs e)
+		{
+			try
+			{
+				noticeBase[] notice = notices.notice;
+				foreach (noticeBase noticeBase in notice)
+				{
+					if (noticeBase.text.Equals(noticeLabel.Text) && !string.IsNullOrEmpty(noticeBase.url))
+					{
+						openWebPage(noticeBase.url);
+					}
+				}
+			}
+			catch
+			{
+			}
+		}
+
+		private void noticeLabel_MouseLeave(object sender, EventArgs e)
+		{
+			Cursor = Cursors.Default;
+			noticeLabel.Font = new Font(noticeLabel.Font, FontStyle.Regular);
+			noticeLabel.ForeColor = Color.FromArgb(0, 0, 0);
+		}
+
+		private void noticeLabel_MouseEnter(object sender, EventArgs e)
+		{
+			Cursor = Cursors.Hand;
+			noticeLabel.Font = new Font(noticeLabel.Font, FontStyle.Bold | FontStyle.Underline);
+			noticeLabel.ForeColor = Color.FromArgb(65, 139, 251);
+		}
+
+		private void 简体中文ToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			Inihelper.Write("minerConfig", "language", "zh-CN", Application.StartupPath + "\\config\\config.ini");
+			Application.ExitThread();
+			Restart();
+		}
+
+		private void englishToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			Inihelper.Write("minerConfig", "language", "en-US", Application.StartupPath + "\\config\\config.ini");
+			Application.ExitThread();
+			Restart();
+		}
+
+		private void русскийЯзыкToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			Inihelper.Write("minerConfig", "language", "ru", Application.StartupPath + "\\config\\config.ini");
+			Application.ExitThread();
+			Restart();
+		}
+
+		private void Restart()
+		{
+			ParameterizedThreadStart parameterizedThreadStart = run;
+			object parameter = Application.ExecutablePath;
+			Thread thread = new Thread(parameterizedThreadStart);
+			Thread.Sleep(2000);
+			thread.Start(parameter);
+		}
+
+		private void run(object obj)
+		{
+			new Process
+			{
+				StartInfo = 
+				{
+					FileName = obj.ToString()
+				}
+			}.Start();
+		}
+
+		private string getMinerForWeb()
+		{
+			List<GPUItem> list = new List<GPUItem>();
+			for (int i = 0; i < GPUStatusTable.RowCount; i++)
+			{
+				GPUItem gPUItem = new GPUItem();
+				gPUItem.busid = Convert.ToInt32(GPUStatusTable.Rows[i].Cells[0].Value);
+				if (!Convert.ToString(GPUStatusTable.Rows[i].Cells[1].Value).Contains("Graphics"))
+				{
+					gPUItem.name = Convert.ToString(GPUStatusTable.Rows[i].Cells[1].Value);
+					gPUItem.hashrate = Convert.ToString(GPUStatusTable.Rows[i].Cells[2].Value);
+					gPUItem.accepted = Convert.ToInt32(GPUStatusTable.Rows[i].Cells[3].Value);
+					gPUItem.rejected = Convert.ToInt32(GPUStatusTable.Rows[i].Cells[4].Value);
+					gPUItem.power = Convert.ToInt32(GPUStatusTable.Rows[i].Cells[5].Value);
+					string[] array = GPUStatusTable.Rows[i].Cells[6].Value.ToString().Split('/');
+					if (array.Length > 1)
+					{
+						gPUItem.temp = Convert.ToInt32(array[0]);
+						gPUItem.memtemp = Convert.ToInt32(array[1]);
+					}
+					else
+					{
+						gPUItem.temp = Convert.ToInt32(array[0]);
+						gPUItem.memtemp = 0;
+					}
+					gPUItem.fan = Convert.ToInt32(GPUStatusTable.Rows[i].Cells[7].Value);
+					gPUItem.coreClock = Convert.ToString(GPUStatusTable.Rows[i].Cells[8].Value);
+					gPUItem.MemoryClock = Convert.ToString(GPUStatusTable.Rows[i].Cells[9].Value);
+					if (gPUItem.temp >= 85 || gPUItem.memtemp >= 100)
+					{
+						gPUItem.Status = "3";
+					}
+					else
+					{
+						gPUItem.Status = "1";
+					}
+					list.Add(gPUItem);
+					gPUItem = null;
+				}
+			}
+			using (webCheck webCheck = new webCheck())
+			{
+				webCheck.coin = coinTreeView.Text;
+				webCheck.miningPoolUrl = miningPoolTextBox.Text;
+				webCheck.wallet = walletTextBox.Text;
+				webCheck.minerCore = minerCoreTextbox.Text;
+				webCheck.IP = NetCardDriver.getIP();
+				webCheck.MAC = MAC;
+				if (remoteControl.Active)
+				{
+					webCheck.email = RemoteEmailTextbox.Text;
+				}
+				else
+				{
+					webCheck.email = string.Empty;
+				}
+				webCheck.worker = workerTextBox.Text;
+				webCheck.isMining = ismining;
+				if (miner != null)
+				{
+					webCheck.workingTime = Convert.ToInt32(miner.TimeCount.TotalSeconds).ToString();
+				}
+				else
+				{
+					webCheck.workingTime = "0";
+				}
+				webCheck.GPU = list;
+				webCheck.overclock = GetOverclockItems();
+				webCheck.function = "minerStatus";
+				webCheck.Accepted = totalAcceptedForUDP;
+				webCheck.Rejected = totalRejectedForUDP;
+				webCheck.Power = TotalPower.Text;
+				webCheck.Hashrate = TotalHashrate.Text;
+				webCheck.xmrPool = xmrPool.Text.Split(' ')[0];
+				webCheck.xmrWallet = xmrWallet.Text;
+				webCheck.xmrHashrate = xmrHashrate.Text;
+				webCheck.xmrAccept = xmrAccepted.Text;
+				webCheck.xmrReject = xmrRejected.Text;
+				webCheck.status = "1";
+				return JsonConvert.SerializeObject(webCheck);
+			}
+		}
+		#endregion
+
+		public static void ClearMemory()
+		{
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+		}
+
+		private void adviceTimer_Tick(object sender, EventArgs e)
+		{
+			try
+			{
+				if (notices.notice[adviceLocation] == null)
+				{
+					return;
+				}
+				noticeLabel.Text = notices.notice[adviceLocation].text;
+				adviceLocation++;
+				if (adviceLocation >= notices.notice.Length)
+				{
+					adviceLocation = 0;
+				}
+			}
+			catch
+			{
+			}
+		}
+
+		private void pictureBox4_Click(object sender, EventArgs e)
+		{
+			base.WindowState = FormWindowState.Minimized;
+		}
+	}
+}
