@@ -5,9 +5,15 @@ using miner.Views;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -18,6 +24,333 @@ namespace miner
 {
 	public partial class Form1 : UIForm
 	{
+		public static coinAndPoolModel CoinAndPools;
+
+		private readonly GPUHelper gPUHelper = new GPUHelper();
+
+		private Miner miner;
+
+		private bool ismining;
+
+		private bool xmrIsMining;
+
+		private readonly Process xmrMiner = new Process();
+
+		private showMinerWindow frXmr;
+
+		/// <summary>The program's version as the update list numbers it: 1.2.0 is 120.</summary>
+		private readonly int versionNum = typeof(Form1).Assembly.GetName().Version.Major * 100 + typeof(Form1).Assembly.GetName().Version.Minor * 10 + typeof(Form1).Assembly.GetName().Version.Build;
+
+		private readonly string MAC = NetCardDriver.getMAC();
+
+		private noticeModel notices;
+
+		private int adviceLocation;
+
+		private string totalAcceptedForUDP = "0";
+
+		private string totalRejectedForUDP = "0";
+
+		private int zeroHashrateTicks;
+
+		private static string ConfigPath => Application.StartupPath + "\\config\\config.ini";
+
+		/// <summary>The controls whose text config.ini keeps, each under its own name.</summary>
+		private Control[] ConfigControls => new Control[] { walletTextBox, workerTextBox, argusTextBox, RemoteEmailTextbox, xmrWallet, xmrPool, xmrWorker, xmrArgus, coinTreeView, miningPoolComboBox, minerCoreTextbox };
+
+		public Form1()
+		{
+			string language = Inihelper.Read("minerConfig", "language", ConfigPath);
+			if (!string.IsNullOrEmpty(language))
+			{
+				Thread.CurrentThread.CurrentUICulture = new CultureInfo(language);
+			}
+			InitializeComponent();
+			// Everything is read before anything is selected: selecting a coin or pool writes the config.
+			string[] saved = ConfigControls.Select(c => Inihelper.Read("minerConfig", c.Name, ConfigPath)).ToArray();
+			autoStart.Active = Inihelper.Read("minerConfig", "autoStart", ConfigPath) == "True";
+			remoteControl.Active = Inihelper.Read("minerConfig", "remoteControl", ConfigPath) == "True";
+			try
+			{
+				gPUHelper.getGPU_V2();
+				for (int i = 0; i < gPUHelper.BusIdList.Count; i++)
+				{
+					GPUStatusTable.Rows.Add(gPUHelper.BusIdList[i], gPUHelper.NameList[i]);
+				}
+			}
+			catch (Exception e)
+			{
+				LogHelper.WriteLog("Reading the GPUs failed: " + e.Message);
+			}
+			showCoinAndPool();
+			coinTreeView.SelectedIndex = 0;
+			for (int i = 0; i < saved.Length; i++)
+			{
+				if (saved[i].Length > 0)
+				{
+					ConfigControls[i].Text = saved[i];
+				}
+			}
+			new Thread(getGpusInfo) { IsBackground = true }.Start();
+			new Thread(listenRemote) { IsBackground = true }.Start();
+			Task.Run(delegate
+			{
+				try
+				{
+					notices = JsonConvert.DeserializeObject<noticeModel>(new HttpHelper().Get(HttpHelper.ServiceUrl + "/api/notice"));
+				}
+				catch (Exception e)
+				{
+					LogHelper.WriteLog("Loading notices failed: " + e.Message);
+				}
+			});
+		}
+
+		private void writeConfig()
+		{
+			foreach (Control control in ConfigControls)
+			{
+				Inihelper.Write("minerConfig", control.Name, control.Text, ConfigPath);
+			}
+			Inihelper.Write("minerConfig", "autoStart", autoStart.Active.ToString(), ConfigPath);
+			Inihelper.Write("minerConfig", "remoteControl", remoteControl.Active.ToString(), ConfigPath);
+		}
+
+		private void config_Changed(object sender, EventArgs e)
+		{
+			writeConfig();
+		}
+
+		private void showCoinAndPool()
+		{
+			CoinAndPools = coinAndPoolModel.Load();
+			if (coinTreeView.Items.Count == 0)
+			{
+				coinTreeView.Items.AddRange(CoinAndPools.coinAndPools.Select(c => c.name).ToArray());
+			}
+		}
+
+		private string OverclockPath(string coin) => Application.StartupPath + "\\config\\overclock_" + coin + ".ini";
+
+		/// <summary>Fills the overclock table with the coin's saved values, one row per GPU.</summary>
+		private void readGpuIni(string coin)
+		{
+			overclockTable.Rows.Clear();
+			foreach (DataGridViewRow gpu in GPUStatusTable.Rows)
+			{
+				string busId = Convert.ToString(gpu.Cells[0].Value);
+				int row = overclockTable.Rows.Add(busId);
+				for (int j = 1; j < overclockTable.Columns.Count; j++)
+				{
+					overclockTable.Rows[row].Cells[j].Value = Inihelper.Read(busId, overclockTable.Columns[j].Name, OverclockPath(coin));
+				}
+			}
+		}
+
+		private void overclockTable_CellEndEdit(object sender, DataGridViewCellEventArgs e)
+		{
+			DataGridViewRow row = overclockTable.Rows[e.RowIndex];
+			Inihelper.Write(Convert.ToString(row.Cells[0].Value), overclockTable.Columns[e.ColumnIndex].Name, Convert.ToString(row.Cells[e.ColumnIndex].Value), OverclockPath(coinTreeView.Text));
+		}
+
+		private List<OverclockItem> GetOverclockItems()
+		{
+			return overclockTable.Rows.Cast<DataGridViewRow>().Select(r => new OverclockItem
+			{
+				busid = Convert.ToInt32(r.Cells[0].Value),
+				power = Convert.ToString(r.Cells[1].Value),
+				core = Convert.ToString(r.Cells[2].Value),
+				memory = Convert.ToString(r.Cells[3].Value)
+			}).ToList();
+		}
+
+		private void startButton_Click(object sender, EventArgs e)
+		{
+			if (walletTextBox.Text.IsNullOrEmpty())
+			{
+				UIMessageTip.ShowError(Resources.WalletCanNotEmpty);
+				return;
+			}
+			if (miningPoolTextBox.Text.IsNullOrEmpty())
+			{
+				UIMessageTip.ShowError(Resources.MiningpoolCanNotEmpty);
+				return;
+			}
+			writeConfig();
+			coreBase core = CoinAndPools.coinAndPools.First(c => c.name == coinTreeView.Text).core[minerCoreTextbox.SelectedIndex];
+			miner = new Miner
+			{
+				coin_ = coinTreeView.Text,
+				pool_ = miningPoolTextBox.Text,
+				wallet_ = walletTextBox.Text,
+				worker_ = workerTextBox.Text,
+				argus_ = argusTextBox.Text,
+				minerBigName_ = core.version,
+				minerSmallName_ = core.exe,
+				dllPath = Path.Combine(Application.StartupPath, "miner", core.version, core.dll)
+			};
+			try
+			{
+				miner.checkMinerCoreExist();
+			}
+			catch (Exception ex)
+			{
+				UIMessageBox.ShowError("Download miner core failed: " + ex.Message);
+				return;
+			}
+			miner.getUnit();
+			miner.runMiner(logTextBox, minerPanel, false);
+			ismining = true;
+			startButton.Enabled = false;
+			stopButton.Enabled = true;
+			miningTimer.Start();
+		}
+
+		private void stopButton_Click(object sender, EventArgs e)
+		{
+			stopMining();
+		}
+
+		private void stopMining()
+		{
+			miningTimer.Stop();
+			miner?.stopMiner(logTextBox);
+			ismining = false;
+			startButton.Enabled = true;
+			stopButton.Enabled = false;
+			foreach (DataGridViewRow row in GPUStatusTable.Rows)
+			{
+				row.Cells[2].Value = row.Cells[3].Value = row.Cells[4].Value = null;
+			}
+			TotalHashrate.Text = "0";
+			totalAcceptedForUDP = totalRejectedForUDP = "0";
+		}
+
+		private void miningTimer_Tick(object sender, EventArgs e)
+		{
+			double total = 0;
+			try
+			{
+				miner.getHashrate();
+				int accepted = 0;
+				int rejected = 0;
+				for (int i = 0; i < miner.BUSID_.Count; i++)
+				{
+					foreach (DataGridViewRow row in GPUStatusTable.Rows)
+					{
+						if (Convert.ToString(row.Cells[0].Value) == miner.BUSID_[i])
+						{
+							row.Cells[2].Value = miner.Hashrate_[i];
+							row.Cells[3].Value = miner.Accepted_[i];
+							row.Cells[4].Value = miner.Rejected_[i];
+						}
+					}
+					total += Convert.ToDouble(miner.Hashrate_[i], CultureInfo.InvariantCulture);
+					accepted += Convert.ToInt32(miner.Accepted_[i]);
+					rejected += Convert.ToInt32(miner.Rejected_[i]);
+				}
+				totalAcceptedForUDP = accepted.ToString();
+				totalRejectedForUDP = rejected.ToString();
+			}
+			catch (Exception ex)
+			{
+				LogHelper.WriteLog("Reading the hashrate failed: " + ex.Message);
+			}
+			TotalHashrate.Text = $"{total} {miner.unit_}";
+			miner.getRunningTime();
+			runningTime.Text = miner.TimeCount.ToString("d\\.hh\\:mm\\:ss");
+			pingLabel.Text = miner.delayTime_ + " ms";
+			Miner current = miner;
+			Task.Run(() => current.pingMiningpool(current.pool_));
+			if (hashrateStalled(total))
+			{
+				miner.restartMiner(logTextBox, minerPanel);
+			}
+		}
+
+		/// <summary>True once the total hashrate has been 0 for 12 ticks (a minute) in a row; the count then starts again.</summary>
+		private bool hashrateStalled(double total)
+		{
+			zeroHashrateTicks = total > 0 ? 0 : zeroHashrateTicks + 1;
+			if (zeroHashrateTicks < 12)
+			{
+				return false;
+			}
+			zeroHashrateTicks = 0;
+			return true;
+		}
+
+		/// <summary>Answers a remote's minerStatus request on the LAN with getMinerJson().</summary>
+		private void listenRemote()
+		{
+			try
+			{
+				using (UdpClient udp = new UdpClient(Convert.ToInt32(ConfigurationManager.AppSettings["UdpPort"])))
+				{
+					while (true)
+					{
+						IPEndPoint remote = null;
+						byte[] request = udp.Receive(ref remote);
+						if (Encoding.UTF8.GetString(request).Contains("minerStatus"))
+						{
+							byte[] answer = Encoding.UTF8.GetBytes((string)Invoke(new Func<string>(getMinerJson)));
+							udp.Send(answer, answer.Length, remote);
+						}
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				LogHelper.WriteLog("LAN status stopped: " + e.Message);
+			}
+		}
+
+		private void reportTimer_Tick(object sender, EventArgs e)
+		{
+			try
+			{
+				string report = getMinerForWeb();
+				Task.Run(() => new HttpHelper().Post(HttpHelper.ServiceUrl + "/api/report", report)).ContinueWith(t => LogHelper.WriteLog("Report failed: " + t.Exception.InnerException.Message), TaskContinuationOptions.OnlyOnFaulted);
+			}
+			catch (Exception ex)
+			{
+				LogHelper.WriteLog("Report failed: " + ex.Message);
+			}
+		}
+
+		private void notifyIcon_MouseClick(object sender, MouseEventArgs e)
+		{
+			base.Visible = true;
+			base.ShowInTaskbar = true;
+			base.WindowState = FormWindowState.Normal;
+			Activate();
+		}
+
+		private void uiHeaderButton5_Click(object sender, EventArgs e)
+		{
+			uiHeaderButton5.Image = Resources.CPU_ck;
+			uiHeaderButton5.Size = new Size(125, 102);
+			uiHeaderButton1.Image = Resources.A;
+			uiHeaderButton1.Size = new Size(125, 91);
+			uiHeaderButton2.Image = Resources.jiasu;
+			uiHeaderButton2.Size = new Size(125, 91);
+			uiHeaderButton3.Image = Resources.shezhi;
+			uiHeaderButton3.Size = new Size(125, 91);
+			uiHeaderButton4.Image = Resources.qianbao;
+			uiHeaderButton4.Size = new Size(125, 91);
+			uiTabControl1.SelectedIndex = 4;
+		}
+
+		private void signupLabel_Click(object sender, EventArgs e)
+		{
+			new signup().ShowDialog();
+		}
+
+		private void toolBoxButton_Click(object sender, EventArgs e)
+		{
+			new toolBox().Show();
+		}
+
 		#region method
 
 		private void getGpusInfo()

@@ -2,6 +2,7 @@ using miner.Tools;
 using Newtonsoft.Json;
 using Sunny.UI;
 using System;
+using System.Configuration;
 using System.Drawing;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -46,7 +47,7 @@ namespace miner.Views
             HttpHelper hh = new Tools.HttpHelper();
             // Every user value is escaped before it goes into the query string. agree is always 1
             // because the check box was verified above.
-            var result = JsonConvert.DeserializeObject<re>(hh.Get(string.Format("https://service.example:666/api/groupUser.ashx?action=regUser&userLogin={0}&userPass={1}&reUserPass={2}&agree={3}&vcode={4}&session={5}"
+            var result = JsonConvert.DeserializeObject<re>(hh.Get(string.Format(ConfigurationManager.AppSettings["UserServiceUrl"] + "/api/groupUser.ashx?action=regUser&userLogin={0}&userPass={1}&reUserPass={2}&agree={3}&vcode={4}&session={5}"
                 , Uri.EscapeDataString(email.Text ?? string.Empty)
                 , Uri.EscapeDataString(pwd.Text ?? string.Empty)
                 , Uri.EscapeDataString(repwd.Text ?? string.Empty)
@@ -110,7 +111,7 @@ namespace miner.Views
             var hh = new HttpHelper();
             // The random n (0 to 99999) makes each request URL differ, so a cached image is not
             // returned again.
-            var result = JsonConvert.DeserializeObject<image>(hh.Get(string.Format("https://service.example/api/vcode.ashx?base64=true&n={0}", ran.Next(0, 100000))));
+            var result = JsonConvert.DeserializeObject<image>(hh.Get(string.Format(HttpHelper.ServiceUrl + "/api/vcode.ashx?base64=true&n={0}", ran.Next(0, 100000))));
             session = result.session;
             var buffer = Convert.FromBase64String(result.img);
             MemoryStream stream = new MemoryStream(buffer, true);

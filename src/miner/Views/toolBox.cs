@@ -15,7 +15,7 @@ namespace miner.Views
         /// </summary>
         private void toolBox_Load(object sender, EventArgs e)
         {
-            this.webBrowser1.Url = new Uri("https://service.example/softlist.aspx");
+            this.webBrowser1.Url = new Uri(Tools.HttpHelper.ServiceUrl + "/softlist.aspx");
         }
     }
 }
