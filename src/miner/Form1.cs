@@ -459,14 +459,13 @@ namespace miner
 		private void Form1_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			e.Cancel = true;
+			// Under Mono the minimized state is read back from X only after the window manager acts, so the
+			// window is hidden without waiting for it.
 			base.WindowState = FormWindowState.Minimized;
-			if (base.WindowState == FormWindowState.Minimized)
-			{
-				base.ShowInTaskbar = false;
-				base.Visible = false;
-				notifyIcon.Visible = true;
-				notifyIcon.ShowBalloonTip(3000, "提示", "旺财矿工已最小化到托盘", ToolTipIcon.Info);
-			}
+			base.ShowInTaskbar = false;
+			base.Visible = false;
+			notifyIcon.Visible = true;
+			notifyIcon.ShowBalloonTip(3000, "提示", "旺财矿工已最小化到托盘", ToolTipIcon.Info);
 		}
 
 		private void About_Click(object sender, EventArgs e)
@@ -845,7 +844,7 @@ namespace miner
 		{
 			if (walletTextBox.Text.StartsWith("0x"))
 			{
-				if (miningPoolTextBox.Text.Contains("F2pool"))
+				if (miningPoolComboBox.Text.Contains("F2pool"))
 				{
 					Process.Start($"https://www.f2pool.com/{coinTreeView.Text.ToLower()}/{walletTextBox.Text}");
 				}

@@ -15,7 +15,8 @@ class Launcher
 
     static int Main(string[] args)
     {
-        string core = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "gminer-core");
+        // The program starts it by a path with backslashes.
+        string core = Path.Combine(Path.GetDirectoryName(typeof(Launcher).Assembly.Location.Replace('\\', '/')), "gminer-core");
         chmod(core, Convert.ToInt32("755", 8));
         string[] argv = new string[args.Length + 2];
         argv[0] = core;

@@ -22,11 +22,11 @@ namespace miner.Views
             ClientSize = new Size(500, 140);
             StartPosition = FormStartPosition.CenterParent;
             Button add = new Button { Text = "OK", Location = new Point(120, 105) };
-            add.Click += add_Click;
+            add.Click += ok_Click;
             Controls.AddRange(new Control[] { new Label { Text = "Name", Location = new Point(10, 13) }, poolName, new Label { Text = "Stratum url", Location = new Point(10, 43) }, stratumUrl, new Label { Text = "Page url", Location = new Point(10, 73) }, pageUrl, add });
         }
 
-        private void add_Click(object sender, EventArgs e)
+        private void ok_Click(object sender, EventArgs e)
         {
             if (poolName.Text.IsNullOrEmpty() || stratumUrl.Text.IsNullOrEmpty() || pageUrl.Text.IsNullOrEmpty())
             {
