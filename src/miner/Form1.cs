@@ -66,7 +66,8 @@ namespace miner
 				Thread.CurrentThread.CurrentUICulture = new CultureInfo(language);
 			}
 			InitializeComponent();
-			// Everything is read before anything is selected: selecting a coin or pool writes the config.
+			// Everything is read first: selecting a coin or pool writes the config. The text boxes come first in
+			// ConfigControls, so they hold their saved text by then.
 			string[] saved = ConfigControls.Select(c => Inihelper.Read("minerConfig", c.Name, ConfigPath)).ToArray();
 			autoStart.Active = Inihelper.Read("minerConfig", "autoStart", ConfigPath) == "True";
 			remoteControl.Active = Inihelper.Read("minerConfig", "remoteControl", ConfigPath) == "True";
@@ -83,13 +84,16 @@ namespace miner
 				LogHelper.WriteLog("Reading the GPUs failed: " + e.Message);
 			}
 			showCoinAndPool();
-			coinTreeView.SelectedIndex = 0;
 			for (int i = 0; i < saved.Length; i++)
 			{
 				if (saved[i].Length > 0)
 				{
 					ConfigControls[i].Text = saved[i];
 				}
+			}
+			if (coinTreeView.SelectedIndex < 0)
+			{
+				coinTreeView.SelectedIndex = 0;
 			}
 			new Thread(getGpusInfo) { IsBackground = true }.Start();
 			new Thread(listenRemote) { IsBackground = true }.Start();
