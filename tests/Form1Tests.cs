@@ -234,6 +234,7 @@ namespace miner.Tests
                 app.Ui(() => Field<TextBox>("email").Text = attempt.Split('|')[0]);
                 app.CallOn(form, "uiButton1_Click");
                 Assert.True(app.Shown(attempt.Split('|')[1]));
+                Assert.True(AppFixture.WaitFor(() => !app.Shown(attempt.Split('|')[1]), 5));
             }
             Assert.NotEqual(session, Field<string>("session"));
             app.Ui(() => { form.Close(); return 0; });
