@@ -59,7 +59,8 @@ namespace Sunny.UI
             Form tip = new Form { Text = text, FormBorderStyle = FormBorderStyle.None, Size = new Size(360, 60), StartPosition = FormStartPosition.CenterScreen, ShowInTaskbar = false, TopMost = true };
             tip.Controls.Add(new Label { Text = text, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter });
             Timer timer = new Timer { Interval = delay };
-            timer.Tick += (s, e) => { timer.Dispose(); tip.Close(); };
+            // Disposed rather than closed: Mono ignores Close on a form that a modal dialog has disabled.
+            timer.Tick += (s, e) => { timer.Dispose(); tip.Dispose(); };
             timer.Start();
             tip.Show();
         }

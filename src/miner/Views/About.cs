@@ -12,7 +12,7 @@ namespace miner.Views
             Text = "About";
             ClientSize = new Size(360, 120);
             StartPosition = FormStartPosition.CenterParent;
-            Controls.Add(new Label { Text = "miner " + Application.ProductVersion + "\nGPU and CPU mining", Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter });
+            Controls.Add(new Label { Text = "miner " + typeof(About).Assembly.GetName().Version.ToString(3) + "\nGPU and CPU mining", Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter });
         }
     }
 }
