@@ -64,7 +64,17 @@ namespace miner.Tests
 
         public bool Shown(string text) => Ui(() => Application.OpenForms.Cast<Form>().Any(f => f.Text == text && f.Visible));
 
-        public static bool Running(string name) => Process.GetProcesses().Any(p => p.ProcessName.Contains(name));
+        public static bool Running(string name) => Process.GetProcesses().Any(p =>
+        {
+            try
+            {
+                return p.ProcessName.Contains(name);
+            }
+            catch (InvalidOperationException)
+            {
+                return false; // it ended meanwhile
+            }
+        });
 
         public static bool WaitFor(Func<bool> condition, int seconds = 15)
         {
