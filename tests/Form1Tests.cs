@@ -161,9 +161,10 @@ namespace miner.Tests
             app.Call("startButton_Click");
             Assert.True(app.Shown("Кошелёк не может быть пустым") && !AppFixture.Running("gminer"));
             app.Set("walletTextBox", "0xsaved");
+            app.Set("miningPoolTextBox", "stratum+tcp://127.0.0.1:3333"); // pinged while mining
             app.Call("startButton_Click");
             Assert.True(AppFixture.Running("gminer") && app.Get<bool>("ismining"));
-            Assert.Contains("-o stratum+tcp://etc.f2pool.com:8118 -u 0xsaved.", app.Text("logTextBox"));
+            Assert.Contains("-o stratum+tcp://127.0.0.1:3333 -u 0xsaved.", app.Text("logTextBox"));
             Assert.True(AppFixture.WaitFor(() => app.Call("miningTimer_Tick") == null && Cell(0, 2) != "" && app.Text("TotalHashrate").EndsWith(" MH/s")));
             app.Call("stopButton_Click");
             Assert.True(AppFixture.WaitFor(() => !AppFixture.Running("gminer"), 5));
