@@ -39,7 +39,7 @@ namespace miner
 		private showMinerWindow frXmr;
 
 		/// <summary>The program's version as the update list numbers it: 1.2.0 is 120.</summary>
-		private readonly int versionNum = typeof(Form1).Assembly.GetName().Version.Major * 100 + typeof(Form1).Assembly.GetName().Version.Minor * 10 + typeof(Form1).Assembly.GetName().Version.Build;
+		private readonly int versionNum = int.Parse(typeof(Form1).Assembly.GetName().Version.ToString(3).Replace(".", ""));
 
 		private readonly string MAC = NetCardDriver.getMAC();
 
