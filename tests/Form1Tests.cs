@@ -214,7 +214,7 @@ namespace miner.Tests
         public void Notices_RotateAndOpenTheirUrl()
         {
             Assert.True(AppFixture.WaitFor(() => app.Get<noticeModel>("notices") != null));
-            app.Ui(() => { typeof(Form1).GetField("adviceLocation", AppFixture.Any).SetValue(app.Form, 0); return 0; });
+            app.Ui(() => { app.Get<Timer>("adviceTimer").Stop(); typeof(Form1).GetField("adviceLocation", AppFixture.Any).SetValue(app.Form, 0); return 0; });
             app.Call("adviceTimer_Tick");
             Assert.Equal("Welcome to the miner", app.Text("noticeLabel"));
             Assert.True(AppFixture.Opens("http://127.0.0.1:8077/softlist.aspx", () => app.Call("uiLabel37_Click")));
