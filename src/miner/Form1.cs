@@ -68,7 +68,8 @@ namespace miner
 			InitializeComponent();
 			// Everything is read first: selecting a coin or pool writes the config. The text boxes come first in
 			// ConfigControls, so they hold their saved text by then.
-			string[] saved = ConfigControls.Select(c => Inihelper.Read("minerConfig", c.Name, ConfigPath)).ToArray();
+			Control[] configControls = ConfigControls;
+			string[] saved = configControls.Select(c => Inihelper.Read("minerConfig", c.Name, ConfigPath)).ToArray();
 			autoStart.Active = Inihelper.Read("minerConfig", "autoStart", ConfigPath) == "True";
 			remoteControl.Active = Inihelper.Read("minerConfig", "remoteControl", ConfigPath) == "True";
 			try
@@ -88,7 +89,7 @@ namespace miner
 			{
 				if (saved[i].Length > 0)
 				{
-					ConfigControls[i].Text = saved[i];
+					configControls[i].Text = saved[i];
 				}
 			}
 			if (coinTreeView.SelectedIndex < 0)
