@@ -143,6 +143,11 @@ namespace miner.Tests
             app.Set("walletTextBox", "0xabc");
             Assert.True(AppFixture.Opens("https://www.f2pool.com/rvn/0xabc", () => app.Call("uiLabel36_Click")));
             app.Set("walletTextBox", "0xsaved");
+            foreach (string hover in new[] { "uiLabel36_MouseEnter", "uiLabel36_MouseLeave" })
+            {
+                app.Call(hover);
+                Assert.True(app.Ui(() => app.Get<Control>("uiLabel36").Font.GetHeight()) > 0);
+            }
         }
 
         [Fact]

@@ -885,19 +885,13 @@ namespace miner
 		private void uiLabel36_MouseEnter(object sender, EventArgs e)
 		{
 			Cursor = Cursors.Hand;
-			using (Font font = new Font(uiLabel36.Font, FontStyle.Bold | FontStyle.Underline))
-			{
-				uiLabel36.Font = font;
-			}
+			uiLabel36.Font = new Font(uiLabel36.Font, FontStyle.Bold | FontStyle.Underline);
 		}
 
 		private void uiLabel36_MouseLeave(object sender, EventArgs e)
 		{
 			Cursor = Cursors.Default;
-			using (Font font = new Font(uiLabel36.Font, FontStyle.Bold))
-			{
-				uiLabel36.Font = font;
-			}
+			uiLabel36.Font = new Font(uiLabel36.Font, FontStyle.Bold);
 		}
 
 		private string getMinerJson()
