@@ -27,6 +27,8 @@ namespace miner.Tests
                 Directory.Delete(core, true);
             }
             File.WriteAllText(Path.Combine(ConfigDir, "config.ini"), "[minerConfig]\nlanguage=ru\nwalletTextBox=0xsaved\ncoinTreeView=RVN\nminingPoolComboBox=2Miners\n");
+            // A control touched from another thread then throws, as it may on Windows.
+            Control.CheckForIllegalCrossThreadCalls = true;
             ManualResetEventSlim shown = new ManualResetEventSlim();
             Thread ui = new Thread(() =>
             {
@@ -42,8 +44,8 @@ namespace miner.Tests
             CultureInfo.DefaultThreadCurrentUICulture = new CultureInfo("ru");
         }
 
-        /// <summary>A tray icon left to its finalizer throws once X is gone, and fails the run.</summary>
-        public void Dispose() => Ui(() => { Get<NotifyIcon>("notifyIcon").Dispose(); return 0; });
+        /// <summary>The form and its tray icon, left to their finalizers, throw on the wrong thread or once X is gone, and fail the run.</summary>
+        public void Dispose() => Ui(() => { Get<NotifyIcon>("notifyIcon").Visible = false; Form.Dispose(); return 0; });
 
         public T Ui<T>(Func<T> f) => (T)Form.Invoke(f);
 

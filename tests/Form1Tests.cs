@@ -153,7 +153,8 @@ namespace miner.Tests
         [Fact]
         public void GpuStatus_ShowsTheReadings_ColouredByTemperature()
         {
-            Assert.True(AppFixture.WaitFor(() => app.Text("TotalPower") == "449 W"));
+            app.Set("TotalPower", "");
+            Assert.True(AppFixture.WaitFor(() => app.Text("TotalPower") == "449 W", 25)); // a reading every 20 s
             Assert.Equal(new[] { "1 66/88 9501Mhz", "2 78/0 7001Mhz", "3 86/0 4001Mhz" }, new[] { 0, 1, 2 }.Select(i => $"{Cell(i, 0)} {Cell(i, 6)} {Cell(i, 9)}"));
             Assert.Equal(new[] { Color.Green, Color.Orange, Color.Red }, app.Ui(() => app.Get<DataGridView>("GPUStatusTable").Rows.Cast<DataGridViewRow>().Select(r => r.Cells[6].Style.ForeColor).ToArray()));
         }

@@ -96,7 +96,8 @@ namespace miner
 			{
 				coinTreeView.SelectedIndex = 0;
 			}
-			new Thread(getGpusInfo) { IsBackground = true }.Start();
+			// Started once the window exists: getGpusInfo hands its readings to the UI thread with Invoke.
+			Load += delegate { new Thread(getGpusInfo) { IsBackground = true }.Start(); };
 			new Thread(listenRemote) { IsBackground = true }.Start();
 			Task.Run(delegate
 			{
@@ -368,48 +369,51 @@ namespace miner
 				try
 				{
 					gPUHelper.getGPU_V2();
-					for (int i = 0; i < gPUHelper.BusIdList.Count; i++)
+					Invoke(new Action(() =>
 					{
-						GPUStatusTable.Rows[i].Cells[5].Value = gPUHelper.PowerList[i];
-						current += gPUHelper.PowerList[i];
-						if (gPUHelper.MemoryTempList[i] <= 0)
+						for (int i = 0; i < gPUHelper.BusIdList.Count; i++)
 						{
-							GPUStatusTable.Rows[i].Cells[6].Value = $"{gPUHelper.CoreTempList[i]}/0";
-							if (gPUHelper.CoreTempList[i] >= 75 && gPUHelper.CoreTempList[i] < 85)
+							GPUStatusTable.Rows[i].Cells[5].Value = gPUHelper.PowerList[i];
+							current += gPUHelper.PowerList[i];
+							if (gPUHelper.MemoryTempList[i] <= 0)
 							{
-								GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Orange;
-							}
-							else if (gPUHelper.CoreTempList[i] >= 85)
-							{
-								GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Red;
+								GPUStatusTable.Rows[i].Cells[6].Value = $"{gPUHelper.CoreTempList[i]}/0";
+								if (gPUHelper.CoreTempList[i] >= 75 && gPUHelper.CoreTempList[i] < 85)
+								{
+									GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Orange;
+								}
+								else if (gPUHelper.CoreTempList[i] >= 85)
+								{
+									GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Red;
+								}
+								else
+								{
+									GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Green;
+								}
 							}
 							else
 							{
-								GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Green;
+								GPUStatusTable.Rows[i].Cells[6].Value = $"{gPUHelper.CoreTempList[i]}/{gPUHelper.MemoryTempList[i]}";
+								if (gPUHelper.CoreTempList[i] >= 75 && gPUHelper.CoreTempList[i] < 85)
+								{
+									GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Orange;
+								}
+								else if (gPUHelper.CoreTempList[i] >= 85)
+								{
+									GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Red;
+								}
+								else
+								{
+									GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Green;
+								}
 							}
-						}
-						else
-						{
-							GPUStatusTable.Rows[i].Cells[6].Value = $"{gPUHelper.CoreTempList[i]}/{gPUHelper.MemoryTempList[i]}";
-							if (gPUHelper.CoreTempList[i] >= 75 && gPUHelper.CoreTempList[i] < 85)
-							{
-								GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Orange;
-							}
-							else if (gPUHelper.CoreTempList[i] >= 85)
-							{
-								GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Red;
-							}
-							else
-							{
-								GPUStatusTable.Rows[i].Cells[6].Style.ForeColor = Color.Green;
-							}
-						}
-						GPUStatusTable.Rows[i].Cells[7].Value = gPUHelper.FanList[i];
-						GPUStatusTable.Rows[i].Cells[8].Value = $"{gPUHelper.CoreClockList[i]}Mhz";
-						GPUStatusTable.Rows[i].Cells[9].Value = $"{gPUHelper.MemoryClockList[i]}Mhz";
+							GPUStatusTable.Rows[i].Cells[7].Value = gPUHelper.FanList[i];
+							GPUStatusTable.Rows[i].Cells[8].Value = $"{gPUHelper.CoreClockList[i]}Mhz";
+							GPUStatusTable.Rows[i].Cells[9].Value = $"{gPUHelper.MemoryClockList[i]}Mhz";
 						
-					}
-					TotalPower.Text = $"{current} W";
+						}
+						TotalPower.Text = $"{current} W";
+					}));
 					GC.Collect();
 				}
 				catch (Exception)
