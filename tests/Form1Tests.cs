@@ -175,6 +175,13 @@ namespace miner.Tests
             app.Call("stopButton_Click");
             Assert.True(AppFixture.WaitFor(() => !AppFixture.Running("gminer"), 5));
             Assert.Equal("", Cell(0, 2));
+            File.WriteAllText(Path.Combine(Application.StartupPath, "miner", "GMiner_2.0", "gminer.exe"), ""); // a core that can't start
+            app.CallOn(app.Get<object>("miner"), "restartMiner", app.Get<object>("logTextBox"), app.Get<object>("minerPanel"));
+            Assert.Contains("restart miner failed", app.Text("logTextBox"));
+            app.Form.BeginInvoke(new Action(() => app.Call("startButton_Click")));
+            Assert.True(AppFixture.WaitFor(() => app.Shown("")));
+            app.Ui(() => { Application.OpenForms.Cast<Form>().First(f => f.Text == "").Close(); return 0; });
+            Assert.True(AppFixture.WaitFor(() => app.Ui(() => app.Get<Control>("startButton").Enabled)) && !app.Get<bool>("ismining"));
         }
 
         [Fact]

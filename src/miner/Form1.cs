@@ -205,7 +205,10 @@ namespace miner
 				return;
 			}
 			miner.getUnit();
-			miner.runMiner(logTextBox, minerPanel, false);
+			if (!miner.runMiner(logTextBox, minerPanel, false))
+			{
+				return;
+			}
 			ismining = true;
 			startButton.Enabled = false;
 			stopButton.Enabled = true;

@@ -68,7 +68,10 @@ namespace miner.Models
         private string getArguments()
         {
             string config;
-            config = System.IO.File.OpenText(Application.StartupPath + string.Format("\\miner\\{0}\\config_{1}.ini", minerBigName_, coin_)).ReadLine();
+            using (StreamReader reader = System.IO.File.OpenText(Application.StartupPath + string.Format("\\miner\\{0}\\config_{1}.ini", minerBigName_, coin_)))
+            {
+                config = reader.ReadLine();
+            }
             return config;
         }
         /// <summary>
@@ -132,7 +135,11 @@ namespace miner.Models
                     minerProcess.Start();
                     isRunning = true;
                 }
-                catch { }
+                catch (Exception e)
+                {
+                    UIMessageBox.ShowError("ERROR:" + e.ToString(), true, false);
+                    return false;
+                }
 
                 fr = new showMinerWindow(minerCorePanel, "");
                 fr.Start(minerProcess);
@@ -154,7 +161,7 @@ namespace miner.Models
             catch (Exception e)
             {
                 UIMessageBox.ShowError("ERROR:" + e.ToString(), true, false );
-
+                return false;
             }
             return true;
         }
@@ -212,9 +219,9 @@ namespace miner.Models
                     if (p.ProcessName.ToLower().Contains(this.minerSmallName_.ToLower()))
                     {
                         p.Kill();
-                        logTextBox.AppendText(string.Format("Hashrate of GPU_BUSID_{0} is 0, we will reboot minerCore! Ping is {1}", BUSID_, delayTime_));
+                        logTextBox.AppendText(string.Format("Hashrate of GPU_BUSID_{0} is 0, we will reboot minerCore! Ping is {1}", string.Join(",", BUSID_), delayTime_));
                         logTextBox.AppendText(string.Format("[{0}] miner crashed，restart miner:{1}.exe\n", DateTime.Now.ToLocalTime(), p.ProcessName));
-                        LogHelper.WriteLog(string.Format("Hashrate of GPU_BUSID_{0} is 0, we will reboot minerCore! Ping is {1}", BUSID_, delayTime_));
+                        LogHelper.WriteLog(string.Format("Hashrate of GPU_BUSID_{0} is 0, we will reboot minerCore! Ping is {1}", string.Join(",", BUSID_), delayTime_));
                         LogHelper.WriteLog(string.Format("[{0}] miner crashed，restart miner:{1}.exe\n", DateTime.Now.ToLocalTime(), p.ProcessName));
                     }
                 }
@@ -231,7 +238,11 @@ namespace miner.Models
                 fr.Start(minerProcess);
                 fr.Application_Idle(null, null);
             }
-            catch { }
+            catch (Exception e)
+            {
+                logTextBox.AppendText(string.Format("[{0}] restart miner failed: {1}\n", DateTime.Now.ToLocalTime(), e.Message));
+                LogHelper.WriteLog(string.Format("[{0}] restart miner failed: {1}\n", DateTime.Now.ToLocalTime(), e.Message));
+            }
         }
         /// <summary>
         /// Set hashrate.dll,can't set when function CallDisplayDLL() running.
