@@ -34,9 +34,10 @@ namespace miner.Views
                 UIMessageTip.ShowError("请输入合法的电子邮箱地址！", 1000, false);
                 return;
             }
-            // No tip is shown here because repwd_TextChanged already reports the mismatch.
+            // repwd_TextChanged does not run when pwd is edited last, so the mismatch is reported here too.
             if (!pwd.Text.Equals(repwd.Text))
             {
+                UIMessageTip.ShowError("两次输入的密码不匹配", 1000, false);
                 return;
             }
             if (!check.Checked)
@@ -116,11 +117,15 @@ namespace miner.Views
             var buffer = Convert.FromBase64String(result.img);
             MemoryStream stream = new MemoryStream(buffer, true);
             stream.Write(buffer, 0, buffer.Length);
+            stream.Position = 0;
             Image img = new Bitmap(stream);
             // Scales the captcha to the picture box size, whatever the source size.
             Bitmap fm = new Bitmap(this.checkPIC.Width, checkPIC.Height);
             Graphics g = Graphics.FromImage(fm);
             g.DrawImage(img, new Rectangle(0, 0, fm.Width, fm.Height), new Rectangle(0, 0, img.Width, img.Height), GraphicsUnit.Pixel);
+            g.Dispose();
+            img.Dispose();
+            stream.Dispose();
             this.checkPIC.Image = fm;
         }
 
