@@ -789,8 +789,9 @@ namespace miner
 					UIMessageTip.Show("当前版本高于服务器版本，可能为测试版，无法升级");
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				UIMessageTip.ShowError(Resources.CheckUpdate + ": " + ex.Message);
 			}
 		}
 
