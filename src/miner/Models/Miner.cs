@@ -130,16 +130,8 @@ namespace miner.Models
                 //Set Devfee,if need
                 setDevfee(ref minerProcess);
 
-                try
-                {
-                    minerProcess.Start();
-                    isRunning = true;
-                }
-                catch (Exception e)
-                {
-                    UIMessageBox.ShowError("ERROR:" + e.ToString(), true, false);
-                    return false;
-                }
+                minerProcess.Start();
+                isRunning = true;
 
                 fr = new showMinerWindow(minerCorePanel, "");
                 fr.Start(minerProcess);
