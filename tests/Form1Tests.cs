@@ -50,7 +50,7 @@ namespace miner.Tests
             app.Set("walletTextBox", "0xsaved");
             Assert.Equal(0, app.Ui(() => app.Get<TabControl>("uiTabControl1").SelectedIndex));
             Assert.Equal(3, Tab("uiHeaderButton4_Click"));
-            Assert.Equal(new[] { '\0', '●' }, new[] { 1, 2 }.Select(i => { app.Call("uiImageButton2_Click"); return app.Ui(() => app.Get<TextBox>("xmrWallet").PasswordChar); }));
+            Assert.Equal(new[] { '\0', '●' }, new[] { 1, 2 }.Select(i => { app.Call("xmrWalletEyeButton_Click"); return app.Ui(() => app.Get<TextBox>("xmrWallet").PasswordChar); }));
         }
 
         [Fact]
@@ -73,7 +73,7 @@ namespace miner.Tests
             Assert.True(closing.Cancel && !app.Ui(() => app.Form.Visible) && app.Ui(() => app.Get<NotifyIcon>("notifyIcon").Visible));
             app.Call("notifyIcon_MouseClick", null, null);
             Assert.True(app.Ui(() => app.Form.Visible));
-            app.Call("pictureBox4_Click");
+            app.Call("minimizeBox_Click");
             Assert.True(AppFixture.WaitFor(() => app.Ui(() => app.Form.WindowState) == FormWindowState.Minimized));
             app.Ui(() => app.Form.WindowState = FormWindowState.Normal);
         }
@@ -138,15 +138,15 @@ namespace miner.Tests
             app.Set("coinTreeView", "RVN");
             app.Set("miningPoolComboBox", "2Miners");
             app.Set("walletTextBox", "Rwallet");
-            Assert.True(AppFixture.Opens("https://2miners.com/rvn-mining-pool", () => app.Call("uiLabel36_Click")));
+            Assert.True(AppFixture.Opens("https://2miners.com/rvn-mining-pool", () => app.Call("poolPageLabel_Click")));
             app.Set("miningPoolComboBox", "F2pool");
             app.Set("walletTextBox", "0xabc");
-            Assert.True(AppFixture.Opens("https://www.f2pool.com/rvn/0xabc", () => app.Call("uiLabel36_Click")));
+            Assert.True(AppFixture.Opens("https://www.f2pool.com/rvn/0xabc", () => app.Call("poolPageLabel_Click")));
             app.Set("walletTextBox", "0xsaved");
-            foreach (string hover in new[] { "uiLabel36_MouseEnter", "uiLabel36_MouseLeave" })
+            foreach (string hover in new[] { "poolPageLabel_MouseEnter", "poolPageLabel_MouseLeave" })
             {
                 app.Call(hover);
-                Assert.True(app.Ui(() => app.Get<Control>("uiLabel36").Font.GetHeight()) > 0);
+                Assert.True(app.Ui(() => app.Get<Control>("poolPageLabel").Font.GetHeight()) > 0);
             }
         }
 
@@ -230,7 +230,7 @@ namespace miner.Tests
             app.Ui(() => { app.Get<Timer>("adviceTimer").Stop(); typeof(Form1).GetField("adviceLocation", AppFixture.Any).SetValue(app.Form, 0); return 0; });
             app.Call("adviceTimer_Tick");
             Assert.Equal("Welcome to the miner", app.Text("noticeLabel"));
-            Assert.True(AppFixture.Opens("http://127.0.0.1:8077/softlist.aspx", () => app.Call("uiLabel37_Click")));
+            Assert.True(AppFixture.Opens("http://127.0.0.1:8077/softlist.aspx", () => app.Call("noticeLabel_Click")));
             app.Call("adviceTimer_Tick");
             Assert.Equal("Check your GPU temperatures", app.Text("noticeLabel"));
         }
@@ -246,7 +246,7 @@ namespace miner.Tests
             foreach (string attempt in new[] { "bad|请输入合法的电子邮箱地址！", "me@example.com|验证码错误" })
             {
                 app.Ui(() => Field<TextBox>("email").Text = attempt.Split('|')[0]);
-                app.CallOn(form, "uiButton1_Click");
+                app.CallOn(form, "signUpButton_Click");
                 Assert.True(app.Shown(attempt.Split('|')[1]));
                 Assert.True(AppFixture.WaitFor(() => !app.Shown(attempt.Split('|')[1]), 5));
             }

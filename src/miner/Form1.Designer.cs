@@ -15,7 +15,7 @@ namespace miner
         private ToolStripMenuItem englishToolStripMenuItem;
         private ToolStripMenuItem русскийЯзыкToolStripMenuItem;
         private ToolStripMenuItem About;
-        private PictureBox pictureBox4;
+        private PictureBox minimizeBox;
         private Button uiHeaderButton1;
         private Button uiHeaderButton2;
         private Button uiHeaderButton3;
@@ -35,7 +35,7 @@ namespace miner
         private TextBox walletTextBox;
         private TextBox workerTextBox;
         private TextBox argusTextBox;
-        private Label uiLabel36;
+        private Label poolPageLabel;
         private Button startButton;
         private Button stopButton;
         private Label TotalHashrate;
@@ -53,7 +53,7 @@ namespace miner
         private Button updateButton;
         private Label qr2;
         private TextBox xmrWallet;
-        private PictureBox uiImageButton2;
+        private PictureBox xmrWalletEyeButton;
         private ComboBox xmrPool;
         private TextBox xmrWorker;
         private TextBox xmrArgus;
@@ -90,7 +90,7 @@ namespace miner
             englishToolStripMenuItem = new ToolStripMenuItem();
             русскийЯзыкToolStripMenuItem = new ToolStripMenuItem();
             About = new ToolStripMenuItem();
-            pictureBox4 = new PictureBox();
+            minimizeBox = new PictureBox();
             uiHeaderButton1 = new Button();
             uiHeaderButton2 = new Button();
             uiHeaderButton3 = new Button();
@@ -110,7 +110,7 @@ namespace miner
             walletTextBox = new TextBox();
             workerTextBox = new TextBox();
             argusTextBox = new TextBox();
-            uiLabel36 = new Label();
+            poolPageLabel = new Label();
             startButton = new Button();
             stopButton = new Button();
             TotalHashrate = new Label();
@@ -128,7 +128,7 @@ namespace miner
             updateButton = new Button();
             qr2 = new Label();
             xmrWallet = new TextBox();
-            uiImageButton2 = new PictureBox();
+            xmrWalletEyeButton = new PictureBox();
             xmrPool = new ComboBox();
             xmrWorker = new TextBox();
             xmrArgus = new TextBox();
@@ -160,13 +160,13 @@ namespace miner
             About.Text = "About";
             About.Click += About_Click;
             // 
-            // pictureBox4
+            // minimizeBox
             // 
-            pictureBox4.BackColor = Color.SteelBlue;
-            pictureBox4.Cursor = Cursors.Hand;
-            pictureBox4.Location = new Point(870, 28);
-            pictureBox4.Size = new Size(24, 8);
-            pictureBox4.Click += pictureBox4_Click;
+            minimizeBox.BackColor = Color.SteelBlue;
+            minimizeBox.Cursor = Cursors.Hand;
+            minimizeBox.Location = new Point(870, 28);
+            minimizeBox.Size = new Size(24, 8);
+            minimizeBox.Click += minimizeBox_Click;
             // 
             // uiHeaderButton1..5
             // 
@@ -196,7 +196,7 @@ namespace miner
             // 
             noticeLabel.Location = new Point(640, 60);
             noticeLabel.Size = new Size(250, 40);
-            noticeLabel.Click += uiLabel37_Click;
+            noticeLabel.Click += noticeLabel_Click;
             noticeLabel.MouseEnter += noticeLabel_MouseEnter;
             noticeLabel.MouseLeave += noticeLabel_MouseLeave;
             // 
@@ -226,13 +226,13 @@ namespace miner
             miningPoolTextBox.Location = new Point(490, 10);
             miningPoolTextBox.ReadOnly = true;
             miningPoolTextBox.Size = new Size(290, 24);
-            uiLabel36.Font = new Font(Font, FontStyle.Bold);
-            uiLabel36.Location = new Point(790, 13);
-            uiLabel36.Size = new Size(90, 20);
-            uiLabel36.Text = "Pool page";
-            uiLabel36.Click += uiLabel36_Click;
-            uiLabel36.MouseEnter += uiLabel36_MouseEnter;
-            uiLabel36.MouseLeave += uiLabel36_MouseLeave;
+            poolPageLabel.Font = new Font(Font, FontStyle.Bold);
+            poolPageLabel.Location = new Point(790, 13);
+            poolPageLabel.Size = new Size(90, 20);
+            poolPageLabel.Text = "Pool page";
+            poolPageLabel.Click += poolPageLabel_Click;
+            poolPageLabel.MouseEnter += poolPageLabel_MouseEnter;
+            poolPageLabel.MouseLeave += poolPageLabel_MouseLeave;
             minerCoreTextbox.DropDownStyle = ComboBoxStyle.DropDownList;
             minerCoreTextbox.Location = new Point(80, 40);
             minerCoreTextbox.Name = "minerCoreTextbox";
@@ -279,7 +279,7 @@ namespace miner
             runningTime.Size = new Size(150, 20);
             pingLabel.Location = new Point(540, 272);
             pingLabel.Size = new Size(150, 20);
-            tabPage1.Controls.AddRange(new Control[] { caption("Coin", 10, 13), coinTreeView, caption("Pool", 210, 13), miningPoolComboBox, miningPoolTextBox, uiLabel36, caption("Core", 10, 43), minerCoreTextbox, caption("Wallet", 210, 43), walletTextBox, caption("Worker", 10, 73), workerTextBox, caption("Arguments", 210, 73), argusTextBox, startButton, stopButton, GPUStatusTable, TotalHashrate, TotalPower, runningTime, pingLabel });
+            tabPage1.Controls.AddRange(new Control[] { caption("Coin", 10, 13), coinTreeView, caption("Pool", 210, 13), miningPoolComboBox, miningPoolTextBox, poolPageLabel, caption("Core", 10, 43), minerCoreTextbox, caption("Wallet", 210, 43), walletTextBox, caption("Worker", 10, 73), workerTextBox, caption("Arguments", 210, 73), argusTextBox, startButton, stopButton, GPUStatusTable, TotalHashrate, TotalPower, runningTime, pingLabel });
             // 
             // tabPage2: overclock values per GPU
             // 
@@ -340,10 +340,10 @@ namespace miner
             xmrWallet.PasswordChar = '●';
             xmrWallet.Size = new Size(500, 24);
             xmrWallet.TextChanged += config_Changed;
-            uiImageButton2.Image = Resources.眼睛;
-            uiImageButton2.Location = new Point(590, 10);
-            uiImageButton2.Size = new Size(32, 24);
-            uiImageButton2.Click += uiImageButton2_Click;
+            xmrWalletEyeButton.Image = Resources.眼睛;
+            xmrWalletEyeButton.Location = new Point(590, 10);
+            xmrWalletEyeButton.Size = new Size(32, 24);
+            xmrWalletEyeButton.Click += xmrWalletEyeButton_Click;
             xmrPool.Items.AddRange(new object[] { "auto.c3pool.org:19999 c3pool", "pool.supportxmr.com:3333 supportxmr" });
             xmrPool.Location = new Point(80, 40);
             xmrPool.Name = "xmrPool";
@@ -374,7 +374,7 @@ namespace miner
             xmrRejected.Text = "0";
             xmrPanel.Location = new Point(10, 135);
             xmrPanel.Size = new Size(870, 155);
-            tabPage5.Controls.AddRange(new Control[] { caption("Wallet", 10, 13), xmrWallet, uiImageButton2, caption("Pool", 10, 43), xmrPool, caption("Worker", 10, 73), xmrWorker, caption("Arguments", 210, 73), xmrArgus, startXmr, stopXmr, caption("Hashrate", 10, 90), xmrHashrate, caption("Accepted", 210, 90), xmrAccepted, caption("Rejected", 410, 90), xmrRejected, xmrPanel });
+            tabPage5.Controls.AddRange(new Control[] { caption("Wallet", 10, 13), xmrWallet, xmrWalletEyeButton, caption("Pool", 10, 43), xmrPool, caption("Worker", 10, 73), xmrWorker, caption("Arguments", 210, 73), xmrArgus, startXmr, stopXmr, caption("Hashrate", 10, 90), xmrHashrate, caption("Accepted", 210, 90), xmrAccepted, caption("Rejected", 410, 90), xmrRejected, xmrPanel });
             // 
             // logTextBox, minerPanel
             // 
@@ -401,7 +401,7 @@ namespace miner
             // Form1
             // 
             ClientSize = new Size(900, 640);
-            Controls.AddRange(new Control[] { uiTabControl1, pictureBox4, uiHeaderButton1, uiHeaderButton2, uiHeaderButton3, uiHeaderButton4, uiHeaderButton5, noticeLabel, logTextBox, minerPanel, menuStrip1 });
+            Controls.AddRange(new Control[] { uiTabControl1, minimizeBox, uiHeaderButton1, uiHeaderButton2, uiHeaderButton3, uiHeaderButton4, uiHeaderButton5, noticeLabel, logTextBox, minerPanel, menuStrip1 });
             MainMenuStrip = menuStrip1;
             Name = "Form1";
             Text = "miner";

@@ -606,17 +606,17 @@ namespace miner
 			xmrRejected.Text = "0";
 		}
 
-		private void uiImageButton2_Click(object sender, EventArgs e)
+		private void xmrWalletEyeButton_Click(object sender, EventArgs e)
 		{
 			if (xmrWallet.PasswordChar == '\0')
 			{
-				uiImageButton2.Image = Resources.眼睛;
+				xmrWalletEyeButton.Image = Resources.眼睛;
 				xmrWallet.PasswordChar = '●';
 			}
 			else
 			{
 				xmrWallet.PasswordChar = '\0';
-				uiImageButton2.Image = Resources.闭眼;
+				xmrWalletEyeButton.Image = Resources.闭眼;
 			}
 		}
 
@@ -853,7 +853,7 @@ namespace miner
 			readGpuIni(coinTreeView.Text);
 		}
 
-		private void uiLabel36_Click(object sender, EventArgs e)
+		private void poolPageLabel_Click(object sender, EventArgs e)
 		{
 			if (walletTextBox.Text.StartsWith("0x"))
 			{
@@ -890,16 +890,16 @@ namespace miner
 			}
 		}
 
-		private void uiLabel36_MouseEnter(object sender, EventArgs e)
+		private void poolPageLabel_MouseEnter(object sender, EventArgs e)
 		{
 			Cursor = Cursors.Hand;
-			uiLabel36.Font = new Font(uiLabel36.Font, FontStyle.Bold | FontStyle.Underline);
+			poolPageLabel.Font = new Font(poolPageLabel.Font, FontStyle.Bold | FontStyle.Underline);
 		}
 
-		private void uiLabel36_MouseLeave(object sender, EventArgs e)
+		private void poolPageLabel_MouseLeave(object sender, EventArgs e)
 		{
 			Cursor = Cursors.Default;
-			uiLabel36.Font = new Font(uiLabel36.Font, FontStyle.Bold);
+			poolPageLabel.Font = new Font(poolPageLabel.Font, FontStyle.Bold);
 		}
 
 		private string getMinerJson()
@@ -950,7 +950,7 @@ namespace miner
 			return JsonConvert.SerializeObject(remoteMinerStatus);
 		}
 
-		private void uiLabel37_Click(object sender, EventArgs e)
+		private void noticeLabel_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -1133,7 +1133,7 @@ namespace miner
 			}
 		}
 
-		private void pictureBox4_Click(object sender, EventArgs e)
+		private void minimizeBox_Click(object sender, EventArgs e)
 		{
 			base.WindowState = FormWindowState.Minimized;
 		}

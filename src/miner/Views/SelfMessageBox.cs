@@ -16,8 +16,8 @@ namespace miner.Views
     {
         public bool isConfirm = false;
         int showTime = 0;
-        string messagetemp;
-        string Texttemp;
+        string messageText;
+        string titleText;
         private IContainer components;
         private UIButton confirm;
         private UIButton cancel;
@@ -25,8 +25,8 @@ namespace miner.Views
         public SelfMessageBox(string message, string tip, int showTime)
         {
             this.showTime = showTime;
-            this.Texttemp = tip;
-            this.messagetemp = message;
+            this.titleText = tip;
+            this.messageText = message;
             InitializeComponent();
         }
 
@@ -55,14 +55,14 @@ namespace miner.Views
                     int n = showTime;
                     while (n > 0)
                     {
-                        Action updatatextact = () =>
+                        Action showCountdown = () =>
                         {
                             confirm.Text = Resources.Confirm + string.Format("({0})", n);
                         };
                         // Invoke waits for the label update, so the button shows n before it is
                         // decremented. For example, 3 shows (3), (2), (1), then closes about 3
                         // seconds after Shown.
-                        this.Invoke(updatatextact);
+                        this.Invoke(showCountdown);
                         System.Threading.Thread.Sleep(1000);
                         n--;
                     }
@@ -84,8 +84,8 @@ namespace miner.Views
         /// </summary>
         private void SelfMessageBox_Load(object sender, EventArgs e)
         {
-            message.Text = messagetemp;
-            this.Text = Texttemp;
+            message.Text = messageText;
+            this.Text = titleText;
             confirm.Text = Resources.Confirm;
             cancel.Text = Resources.Cancel;
         }

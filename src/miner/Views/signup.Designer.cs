@@ -11,10 +11,10 @@ namespace miner.Views
         private TextBox vcode;
         private PictureBox checkPIC;
         private CheckBox check;
-        private Label uiLabel5;
+        private Label agreementLabel;
         private Label tip;
-        private Button uiButton1;
-        private Button uiButton2;
+        private Button signUpButton;
+        private Button cancelButton;
 
         private void InitializeComponent()
         {
@@ -24,10 +24,10 @@ namespace miner.Views
             vcode = new TextBox();
             checkPIC = new PictureBox();
             check = new CheckBox();
-            uiLabel5 = new Label();
+            agreementLabel = new Label();
             tip = new Label();
-            uiButton1 = new Button();
-            uiButton2 = new Button();
+            signUpButton = new Button();
+            cancelButton = new Button();
             SuspendLayout();
             email.Location = new Point(120, 10);
             email.Size = new Size(250, 24);
@@ -49,21 +49,21 @@ namespace miner.Views
             checkPIC.Click += checkPIC_Click;
             check.Location = new Point(120, 155);
             check.Size = new Size(20, 20);
-            uiLabel5.Cursor = Cursors.Hand;
-            uiLabel5.Location = new Point(140, 157);
-            uiLabel5.Size = new Size(230, 20);
-            uiLabel5.Text = "I agree to the service agreement";
-            uiLabel5.Click += uiLabel5_Click;
-            uiButton1.Location = new Point(120, 185);
-            uiButton1.Size = new Size(120, 30);
-            uiButton1.Text = "Sign up";
-            uiButton1.Click += uiButton1_Click;
-            uiButton2.Location = new Point(250, 185);
-            uiButton2.Size = new Size(120, 30);
-            uiButton2.Text = "Cancel";
-            uiButton2.Click += uiButton2_Click;
+            agreementLabel.Cursor = Cursors.Hand;
+            agreementLabel.Location = new Point(140, 157);
+            agreementLabel.Size = new Size(230, 20);
+            agreementLabel.Text = "I agree to the service agreement";
+            agreementLabel.Click += agreementLabel_Click;
+            signUpButton.Location = new Point(120, 185);
+            signUpButton.Size = new Size(120, 30);
+            signUpButton.Text = "Sign up";
+            signUpButton.Click += signUpButton_Click;
+            cancelButton.Location = new Point(250, 185);
+            cancelButton.Size = new Size(120, 30);
+            cancelButton.Text = "Cancel";
+            cancelButton.Click += cancelButton_Click;
             ClientSize = new Size(400, 230);
-            Controls.AddRange(new Control[] { new Label { Text = "Email", Location = new Point(10, 13) }, email, new Label { Text = "Password", Location = new Point(10, 43) }, pwd, new Label { Text = "Repeat", Location = new Point(10, 73) }, repwd, tip, new Label { Text = "Code", Location = new Point(10, 123) }, vcode, checkPIC, check, uiLabel5, uiButton1, uiButton2 });
+            Controls.AddRange(new Control[] { new Label { Text = "Email", Location = new Point(10, 13) }, email, new Label { Text = "Password", Location = new Point(10, 43) }, pwd, new Label { Text = "Repeat", Location = new Point(10, 73) }, repwd, tip, new Label { Text = "Code", Location = new Point(10, 123) }, vcode, checkPIC, check, agreementLabel, signUpButton, cancelButton });
             StartPosition = FormStartPosition.CenterParent;
             Text = "Sign up";
             Load += signup_Load;

@@ -22,12 +22,12 @@ namespace miner.Views
             this.InitializeComponent();
         }
 
-        private void uiButton2_Click(object sender, EventArgs e)
+        private void cancelButton_Click(object sender, EventArgs e)
         {
             this.Close();
         }
 
-        private void uiButton1_Click(object sender, EventArgs e)
+        private void signUpButton_Click(object sender, EventArgs e)
         {
             if (!Regex.IsMatch(email.Text, @"^([0-9a-zA-Z]([-.\w]*[0-9a-zA-Z])*@([0-9a-zA-Z][-\w]*[0-9a-zA-Z]\.)+[a-zA-Z]{2,9})$"))
             {
@@ -45,10 +45,10 @@ namespace miner.Views
                 UIMessageTip.ShowError("请同意使用协议！", 1000, false);
                 return;
             }
-            HttpHelper hh = new Tools.HttpHelper();
+            HttpHelper hh = new HttpHelper();
             // Every user value is escaped before it goes into the query string. agree is always 1
             // because the check box was verified above.
-            var result = JsonConvert.DeserializeObject<re>(hh.Get(string.Format(ConfigurationManager.AppSettings["UserServiceUrl"] + "/api/groupUser.ashx?action=regUser&userLogin={0}&userPass={1}&reUserPass={2}&agree={3}&vcode={4}&session={5}"
+            var result = JsonConvert.DeserializeObject<registerResult>(hh.Get(string.Format(ConfigurationManager.AppSettings["UserServiceUrl"] + "/api/groupUser.ashx?action=regUser&userLogin={0}&userPass={1}&reUserPass={2}&agree={3}&vcode={4}&session={5}"
                 , Uri.EscapeDataString(email.Text ?? string.Empty)
                 , Uri.EscapeDataString(pwd.Text ?? string.Empty)
                 , Uri.EscapeDataString(repwd.Text ?? string.Empty)
@@ -83,11 +83,11 @@ namespace miner.Views
             tip.Text = string.Empty;
         }
 
-        private void uiLabel5_Click(object sender, EventArgs e)
+        private void agreementLabel_Click(object sender, EventArgs e)
         {
             MessageBox.Show("Being bound by this agreement is a prerequisite for using the relevant services of Wangcai miner. When the user registers and uses it, check 'read', or actually registers and uses Wangcai miner, it is deemed that the user knows and confirms to be bound by this agreement.\r\n\r\n1.The use of this software must comply with local laws and regulations.We will not bear any responsibility for any consequences caused by users' violation of laws.\r\n\r\n\r\nDo not use this website to engage in any illegal and criminal activities or for other improper purposes;\r\n\r\nDo not use this website to engage in other acts that we think are inappropriate or inappropriate;\r\n\r\n            2.We only provide mining machine monitoring and management services for users, and users should be responsible for their own machines.We will not provide any commitment or bear any legal responsibility for the user's machine disconnection, loss status, computing power, mining revenue, machine damage caused by misoperation, etc.", "WcDogMiner Service agreement");
         }
-        private class re
+        private class registerResult
         {
             public string state { get; set; }
             public string msg { get; set; }
@@ -112,7 +112,7 @@ namespace miner.Views
             var hh = new HttpHelper();
             // The random n (0 to 99999) makes each request URL differ, so a cached image is not
             // returned again.
-            var result = JsonConvert.DeserializeObject<image>(hh.Get(string.Format(HttpHelper.ServiceUrl + "/api/vcode.ashx?base64=true&n={0}", ran.Next(0, 100000))));
+            var result = JsonConvert.DeserializeObject<captchaImage>(hh.Get(string.Format(HttpHelper.ServiceUrl + "/api/vcode.ashx?base64=true&n={0}", ran.Next(0, 100000))));
             session = result.session;
             var buffer = Convert.FromBase64String(result.img);
             MemoryStream stream = new MemoryStream(buffer, true);
@@ -135,7 +135,7 @@ namespace miner.Views
         }
     }
 
-    internal class image
+    internal class captchaImage
     {
         public string session { get; set; }
         public string img { get; set; }
