@@ -329,9 +329,9 @@ namespace miner
 
 		private void notifyIcon_MouseClick(object sender, MouseEventArgs e)
 		{
-			base.Visible = true;
-			base.ShowInTaskbar = true;
-			base.WindowState = FormWindowState.Normal;
+			Visible = true;
+			ShowInTaskbar = true;
+			WindowState = FormWindowState.Normal;
 			Activate();
 		}
 
@@ -441,7 +441,7 @@ namespace miner
 
 		private void showVirtualMemoryForm(object sender, EventArgs e)
 		{
-			Views.VirtualMemoryForm virtualMemoryForm = new Views.VirtualMemoryForm();
+			VirtualMemoryForm virtualMemoryForm = new VirtualMemoryForm();
 			virtualMemoryForm.ShowDialog();
 		}
 
@@ -458,12 +458,12 @@ namespace miner
 			}
 			else
 			{
-				string executablePath2 = Application.ExecutablePath;
-				RegistryKey localMachine2 = Registry.LocalMachine;
-				RegistryKey registryKey2 = localMachine2.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run");
-				registryKey2.DeleteValue("velnoto", throwOnMissingValue: false);
-				registryKey2.Close();
-				localMachine2.Close();
+				string executablePath = Application.ExecutablePath;
+				RegistryKey localMachine = Registry.LocalMachine;
+				RegistryKey registryKey = localMachine.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run");
+				registryKey.DeleteValue("velnoto", throwOnMissingValue: false);
+				registryKey.Close();
+				localMachine.Close();
 			}
 			writeConfig();
 		}
@@ -473,16 +473,16 @@ namespace miner
 			e.Cancel = true;
 			// Under Mono the minimized state is read back from X only after the window manager acts, so the
 			// window is hidden without waiting for it.
-			base.WindowState = FormWindowState.Minimized;
-			base.ShowInTaskbar = false;
-			base.Visible = false;
+			WindowState = FormWindowState.Minimized;
+			ShowInTaskbar = false;
+			Visible = false;
 			notifyIcon.Visible = true;
 			notifyIcon.ShowBalloonTip(3000, "提示", "旺财矿工已最小化到托盘", ToolTipIcon.Info);
 		}
 
 		private void About_Click(object sender, EventArgs e)
 		{
-			Views.About about = new Views.About();
+			About about = new About();
 			about.ShowDialog();
 		}
 
@@ -504,9 +504,7 @@ namespace miner
 				}
 				if (!xmrIsMining)
 				{
-					Process[] processesByName = Process.GetProcessesByName("xmrig");
-					Process[] array = processesByName;
-					foreach (Process process in array)
+					foreach (Process process in Process.GetProcessesByName("xmrig"))
 					{
 						process.Kill();
 					}
@@ -558,8 +556,7 @@ namespace miner
 				}
 				try
 				{
-					string xmrInfo = Models.xmr.getXmrInfo();
-					string text = JsonConvert.SerializeObject(xmrInfo);
+					string xmrInfo = xmr.getXmrInfo();
 					xmr_Root root = JsonConvert.DeserializeObject<xmr_Root>(xmrInfo);
 					Action method = delegate
 					{
@@ -702,11 +699,11 @@ namespace miner
 							updateButton.Enabled = false;
 						};
 						Invoke(method);
-						for (int num = 10; num > 0; num--)
+						for (int seconds = 10; seconds > 0; seconds--)
 						{
 							method = delegate
 							{
-								updateButton.Text = Resources.checkUpdateText + "(" + num + ")";
+								updateButton.Text = Resources.checkUpdateText + "(" + seconds + ")";
 							};
 							Invoke(method);
 							Thread.Sleep(1000);
@@ -728,58 +725,50 @@ namespace miner
 						if (!ismining)
 						{
 							Process.Start(Application.StartupPath + "\\velnotoUpdate.exe", updateModel.updateModelBases[0].url);
-							Process[] processesByName = Process.GetProcessesByName("velnoto");
-							Process[] processesByName2 = Process.GetProcessesByName("wcdogwatchdog");
-							Process[] processesByName3 = Process.GetProcessesByName("velnotoRemote");
-							Process[] processesByName4 = Process.GetProcessesByName("nbwcdog");
-							Process[] array = processesByName2;
-							foreach (Process process in array)
+							Process[] programs = Process.GetProcessesByName("velnoto");
+							Process[] watchdogs = Process.GetProcessesByName("wcdogwatchdog");
+							Process[] remotes = Process.GetProcessesByName("velnotoRemote");
+							Process[] nbwcdogs = Process.GetProcessesByName("nbwcdog");
+							foreach (Process process in watchdogs)
 							{
 								process.Kill();
 							}
-							array = processesByName;
-							foreach (Process process2 in array)
+							foreach (Process process in programs)
 							{
-								process2.Kill();
+								process.Kill();
 							}
-							array = processesByName3;
-							foreach (Process process3 in array)
+							foreach (Process process in remotes)
 							{
-								process3.Kill();
+								process.Kill();
 							}
-							array = processesByName4;
-							foreach (Process process4 in array)
+							foreach (Process process in nbwcdogs)
 							{
-								process4.Kill();
+								process.Kill();
 							}
 						}
 						else
 						{
 							stopMining();
 							Process.Start(Application.StartupPath + "\\velnotoUpdate.exe", updateModel.updateModelBases[0].url);
-							Process[] processesByName5 = Process.GetProcessesByName("velnoto");
-							Process[] processesByName6 = Process.GetProcessesByName("wcdogwatchdog");
-							Process[] processesByName7 = Process.GetProcessesByName("velnotoRemote");
-							Process[] processesByName8 = Process.GetProcessesByName("nbwcdog");
-							Process[] array = processesByName6;
-							foreach (Process process5 in array)
+							Process[] programs = Process.GetProcessesByName("velnoto");
+							Process[] watchdogs = Process.GetProcessesByName("wcdogwatchdog");
+							Process[] remotes = Process.GetProcessesByName("velnotoRemote");
+							Process[] nbwcdogs = Process.GetProcessesByName("nbwcdog");
+							foreach (Process process in watchdogs)
 							{
-								process5.Kill();
+								process.Kill();
 							}
-							array = processesByName5;
-							foreach (Process process6 in array)
+							foreach (Process process in programs)
 							{
-								process6.Kill();
+								process.Kill();
 							}
-							array = processesByName7;
-							foreach (Process process7 in array)
+							foreach (Process process in remotes)
 							{
-								process7.Kill();
+								process.Kill();
 							}
-							array = processesByName8;
-							foreach (Process process8 in array)
+							foreach (Process process in nbwcdogs)
 							{
-								process8.Kill();
+								process.Kill();
 							}
 						}
 					}
@@ -799,9 +788,9 @@ namespace miner
 		{
 			if (miningPoolComboBox.Text.Contains("礦池管理"))
 			{
-				Views.AddMiningPool addMiningPool = new Views.AddMiningPool(coinTreeView);
+				AddMiningPool addMiningPool = new AddMiningPool(coinTreeView);
 				addMiningPool.ShowDialog();
-				base.WindowState = FormWindowState.Normal;
+				WindowState = FormWindowState.Normal;
 				showCoinAndPool();
 				coinTreeView_SelectedIndexChanged(null, null);
 				return;
@@ -904,8 +893,8 @@ namespace miner
 
 		private string getMinerJson()
 		{
-			int num = 0;
-			int num2 = 0;
+			int accepted = 0;
+			int rejected = 0;
 			RemoteMinerStatus remoteMinerStatus = new RemoteMinerStatus();
 			remoteMinerStatus.function = "minerStatus";
 			remoteMinerStatus.if_mining = ismining;
@@ -919,11 +908,11 @@ namespace miner
 			remoteMinerStatus.Hashrate = TotalHashrate.Text;
 			for (int i = 0; i < GPUStatusTable.Rows.Count; i++)
 			{
-				num += Convert.ToInt32(GPUStatusTable.Rows[i].Cells[3].Value);
-				num2 += Convert.ToInt32(GPUStatusTable.Rows[i].Cells[4].Value);
+				accepted += Convert.ToInt32(GPUStatusTable.Rows[i].Cells[3].Value);
+				rejected += Convert.ToInt32(GPUStatusTable.Rows[i].Cells[4].Value);
 			}
-			remoteMinerStatus.Accepted = num;
-			remoteMinerStatus.Rejected = num2;
+			remoteMinerStatus.Accepted = accepted;
+			remoteMinerStatus.Rejected = rejected;
 			remoteMinerStatus.Power = Convert.ToInt32(TotalPower.Text.Split(' ')[0]);
 			remoteMinerStatus.xmrPool = xmrPool.Text;
 			remoteMinerStatus.xmrWallet = xmrWallet.Text;
@@ -984,32 +973,30 @@ namespace miner
 
 		private void 简体中文ToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			Inihelper.Write("minerConfig", "language", "zh-CN", Application.StartupPath + "\\config\\config.ini");
+			Inihelper.Write("minerConfig", "language", "zh-CN", ConfigPath);
 			Application.ExitThread();
 			Restart();
 		}
 
 		private void englishToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			Inihelper.Write("minerConfig", "language", "en-US", Application.StartupPath + "\\config\\config.ini");
+			Inihelper.Write("minerConfig", "language", "en-US", ConfigPath);
 			Application.ExitThread();
 			Restart();
 		}
 
 		private void русскийЯзыкToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			Inihelper.Write("minerConfig", "language", "ru", Application.StartupPath + "\\config\\config.ini");
+			Inihelper.Write("minerConfig", "language", "ru", ConfigPath);
 			Application.ExitThread();
 			Restart();
 		}
 
 		private void Restart()
 		{
-			ParameterizedThreadStart parameterizedThreadStart = run;
-			object parameter = Application.ExecutablePath;
-			Thread thread = new Thread(parameterizedThreadStart);
+			Thread thread = new Thread(run);
 			Thread.Sleep(2000);
-			thread.Start(parameter);
+			thread.Start(Application.ExecutablePath);
 		}
 
 		private void run(object obj)
@@ -1037,15 +1024,15 @@ namespace miner
 					gPUItem.accepted = Convert.ToInt32(GPUStatusTable.Rows[i].Cells[3].Value);
 					gPUItem.rejected = Convert.ToInt32(GPUStatusTable.Rows[i].Cells[4].Value);
 					gPUItem.power = Convert.ToInt32(GPUStatusTable.Rows[i].Cells[5].Value);
-					string[] array = GPUStatusTable.Rows[i].Cells[6].Value.ToString().Split('/');
-					if (array.Length > 1)
+					string[] temps = GPUStatusTable.Rows[i].Cells[6].Value.ToString().Split('/');
+					if (temps.Length > 1)
 					{
-						gPUItem.temp = Convert.ToInt32(array[0]);
-						gPUItem.memtemp = Convert.ToInt32(array[1]);
+						gPUItem.temp = Convert.ToInt32(temps[0]);
+						gPUItem.memtemp = Convert.ToInt32(temps[1]);
 					}
 					else
 					{
-						gPUItem.temp = Convert.ToInt32(array[0]);
+						gPUItem.temp = Convert.ToInt32(temps[0]);
 						gPUItem.memtemp = 0;
 					}
 					gPUItem.fan = Convert.ToInt32(GPUStatusTable.Rows[i].Cells[7].Value);
@@ -1060,7 +1047,6 @@ namespace miner
 						gPUItem.Status = "1";
 					}
 					list.Add(gPUItem);
-					gPUItem = null;
 				}
 			}
 			using (webCheck webCheck = new webCheck())
@@ -1135,7 +1121,7 @@ namespace miner
 
 		private void minimizeBox_Click(object sender, EventArgs e)
 		{
-			base.WindowState = FormWindowState.Minimized;
+			WindowState = FormWindowState.Minimized;
 		}
 	}
 }
