@@ -58,7 +58,7 @@ namespace miner.Models
         public List<string> Hashrate_ = new List<string>();
         public List<string> Accepted_ = new List<string>();
         public List<string> Rejected_ = new List<string>();
-        miner.Tools.showMinerWindow fr;
+        showMinerWindow fr;
         private Thread noDevfeeThread;
         private Assembly asm;
         private Type type;
@@ -68,7 +68,7 @@ namespace miner.Models
         private string getArguments()
         {
             string config;
-            using (StreamReader reader = System.IO.File.OpenText(Application.StartupPath + string.Format("\\miner\\{0}\\config_{1}.ini", minerBigName_, coin_)))
+            using (StreamReader reader = File.OpenText(Application.StartupPath + string.Format("\\miner\\{0}\\config_{1}.ini", minerBigName_, coin_)))
             {
                 config = reader.ReadLine();
             }
@@ -161,7 +161,7 @@ namespace miner.Models
         {
             try
             {
-                StreamWriter outputWriter = new StreamWriter(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Desktop) + @"\velnotoOriginal.bat", false, Encoding.GetEncoding("gb2312"));
+                StreamWriter outputWriter = new StreamWriter(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\velnotoOriginal.bat", false, Encoding.GetEncoding("gb2312"));
                 outputWriter.WriteLine("@echo off");
                 outputWriter.WriteLine("echo This file is created by VelnoToMiner(http://www.miner-tool.example/). For troubleshooting purposes only");
                 outputWriter.WriteLine("echo Please stop mining before use, otherwise you may run two miners at the same time, resulting in error checking failure.");
@@ -242,7 +242,6 @@ namespace miner.Models
         public void setHashrateDll() 
         {
             //Dynamic Loading algorithm assembly. ‘asm’
-            asm = null;
             asm = Assembly.LoadFile(dllPath);
            
         }
@@ -289,7 +288,7 @@ namespace miner.Models
                     url = url.Replace("stratum+tcp://", "");//Net.Ping类只能解析域名,不能带无用信息
                     url = url.Replace("stratum+ssl://", "");
                     Regex regex = new Regex(@"(?<domain>[^(:|/]*)");//去除端口
-                    String domain = regex.Match(url).Groups["domain"].Value;
+                    string domain = regex.Match(url).Groups["domain"].Value;
                     PingReply pingReply = ping.Send(domain);
                     domain = null;
                     long delay = pingReply.RoundtripTime;
@@ -311,7 +310,7 @@ namespace miner.Models
 
         public void getRunningTime()
         {
-            this.TimeCount = System.DateTime.Now - this.TimeRun;
+            this.TimeCount = DateTime.Now - this.TimeRun;
         }
 
         /// <summary>
@@ -361,8 +360,8 @@ namespace miner.Models
                     Directory.CreateDirectory(Application.StartupPath + @"\minerTemp\");
                 }
                 //Download minerCore and call unzip to '.\miner\'.
-                DownloadMinerCore Dmc = new DownloadMinerCore(downloadUrl, minerBigName_ + ".zip");
-                Dmc.ShowDialog();
+                DownloadMinerCore downloader = new DownloadMinerCore(downloadUrl, minerBigName_ + ".zip");
+                downloader.ShowDialog();
                 Thread.Sleep(1000);
                 ZipFile.ExtractToDirectory(Application.StartupPath + @"\minerTemp\" + minerBigName_ + ".zip", Application.StartupPath + @"\miner\");
                 Thread.Sleep(200);
