@@ -39,10 +39,10 @@ namespace miner.Views
             this.ClientSize = new System.Drawing.Size(800, 450);
             this.Controls.Add(this.webBrowser1);
             this.Name = "toolBox";
-            this.RectColor = System.Drawing.Color.FromArgb(((int)(((byte)(140)))), ((int)(((byte)(140)))), ((int)(((byte)(140)))));
+            this.RectColor = System.Drawing.Color.FromArgb(140, 140, 140);
             this.Style = Sunny.UI.UIStyle.Custom;
             this.Text = "ToolsBox";
-            this.TitleColor = System.Drawing.Color.FromArgb(((int)(((byte)(140)))), ((int)(((byte)(140)))), ((int)(((byte)(140)))));
+            this.TitleColor = System.Drawing.Color.FromArgb(140, 140, 140);
             this.Load += new System.EventHandler(this.toolBox_Load);
             this.ResumeLayout(false);
 
