@@ -17,7 +17,7 @@ using Xunit;
 
 namespace miner.Tests
 {
-    /// <summary>The jobs, through Form1's own handlers, as a user's clicks reach them.</summary>
+    /// <summary>What the program does, through Form1's own handlers, as a user's clicks reach them.</summary>
     public class Form1Tests : IClassFixture<AppFixture>
     {
         private readonly AppFixture app;
