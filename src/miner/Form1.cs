@@ -458,7 +458,6 @@ namespace miner
 			}
 			else
 			{
-				string executablePath = Application.ExecutablePath;
 				RegistryKey localMachine = Registry.LocalMachine;
 				RegistryKey registryKey = localMachine.CreateSubKey("Software\\Microsoft\\Windows\\CurrentVersion\\Run");
 				registryKey.DeleteValue("velnoto", throwOnMissingValue: false);
